@@ -1,0 +1,7 @@
+namespace SeltaNia.Odtc
+{
+    public enum LogLevel
+    {
+        ALL, DEBUG, INFO, WARN, ERROR, FATAL, OFF
+    }
+}
