@@ -185,6 +185,8 @@ namespace SeltaNia.Odtc.MethodXML
 
             var last = root;
             var hack = new Node(new Step { BlockTemperature = StartBlockTemperature });
+            if (Steps.Count == 1)
+                root.AddNode(hack);
             for (int i = Steps.Count - 2; i >= 0; i--)
             {
                 var step = Steps[i];

@@ -2,7 +2,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 
-namespace SeltaNia.Scila.DeviceService
+namespace SeltaNia.Scila.Logs
 {
 	internal class LogCSV
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace SeltaNia.Galdelio
+namespace SeltaNia.Scila
 {
     public class ResponseDataGetAutoBoostCo2 : Response.ResponseData
     {

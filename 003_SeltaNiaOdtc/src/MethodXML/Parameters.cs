@@ -1,0 +1,4 @@
+// The namespace of the method parameters, imported by Choice.cs.
+namespace SeltaNia.Odtc.MethodXML.Parameters
+{
+}
