@@ -6,6 +6,10 @@
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN=/tmp/devmgr-standins
+# the placeholder credentials and API key that the program's code sends (they stay placeholders)
+ACCESS=(--api-key API_KEY_PLACEHOLDER --credentials "<sila-login>:<sila-password>" --credentials welnenix:password
+        --credentials "<SERVICE_USER>:<SERVICE_PASSWORD>" --credentials "<service-user>:<service-password>"
+        --credentials USER_PLACEHOLDER:PASSWORD_PLACEHOLDER)
 case "${1:-}" in
 start)
     mkdir -p "$RUN"
@@ -21,7 +25,7 @@ start)
     for dev in odtc:10.211.0.2 scila:10.211.0.3; do
         kind="${dev%%:*}"; ip="${dev#*:}"
         ip netns exec devmgr mono "$ROOT/bin/DeviceStandIn.exe" --kind "$kind" --ip "$ip" --mask 255.255.255.0 \
-            --gateway 10.211.0.1 --time-factor "${2:-1}" > "$RUN/$kind.log" 2>&1 &
+            --gateway 10.211.0.1 --time-factor "${2:-1}" "${ACCESS[@]}" > "$RUN/$kind.log" 2>&1 &
         echo $! > "$RUN/$kind.pid"
     done
     echo "stand-in ODTC at 10.211.0.2, SCILA at 10.211.0.3; this side: dm-pc 10.211.0.1 (logs in $RUN)"

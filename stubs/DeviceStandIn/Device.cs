@@ -256,6 +256,26 @@ namespace DeviceStandIn
             }
         }
 
+        /// <summary>After a restart the device is in Startup again: no PMS, no lock, no running command.</summary>
+        public void Restart()
+        {
+            lock (_sync)
+            {
+                Halt("halted by restart");
+                _running = null;
+                _state = "Startup";
+                _lockId = null;
+                _deviceId = _pmsId = _eventReceiver = null;
+            }
+        }
+
+        /// <summary>A low-level command of the maintenance channel: its answer bytes and return code.</summary>
+        public virtual byte[] LowLevel(ushort id, byte[] input, out int returnCode)
+        {
+            returnCode = 1;
+            return input;
+        }
+
         /// <summary>Device commands that may run while another command runs.</summary>
         protected virtual bool BusyAllowed(string op)
         {

@@ -1,8 +1,9 @@
 // Device stand-in (not the real device): plays an ODTC thermal cycler or a SCILA incubator on one IP address for the
 // Device Manager and its libraries: WSDL and SiLA device service (port 8080, WSDL also on port 80), events to the PMS.
 // Usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>]
-//                          [--wsdl-port <port>]
+//                          [--wsdl-port <port>] [--credentials <user>:<password>]... [--api-key <key>]
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -21,6 +22,8 @@ namespace DeviceStandIn
         public IPAddress Gateway = IPAddress.Parse("0.0.0.0");
         public double TimeFactor = 1;
         public int WsdlPort = 80;
+        public readonly HashSet<string> Credentials = new HashSet<string>();
+        public string ApiKey = "";
 
         public static Settings Parse(string[] args)
         {
@@ -36,6 +39,8 @@ namespace DeviceStandIn
                     case "--gateway": s.Gateway = IPAddress.Parse(v); break;
                     case "--time-factor": s.TimeFactor = double.Parse(v, CultureInfo.InvariantCulture); break;
                     case "--wsdl-port": s.WsdlPort = int.Parse(v, CultureInfo.InvariantCulture); break;
+                    case "--credentials": s.Credentials.Add(v); break;
+                    case "--api-key": s.ApiKey = v; break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             }
@@ -56,10 +61,11 @@ namespace DeviceStandIn
             catch (Exception e)
             {
                 Console.Error.WriteLine(e.Message);
-                Console.Error.WriteLine("usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>] [--wsdl-port <port>]");
+                Console.Error.WriteLine("usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>] [--wsdl-port <port>] [--credentials <user>:<password>]... [--api-key <key>]");
                 return 2;
             }
             Device device = settings.Kind == "odtc" ? (Device)new OdtcDevice(settings) : new ScilaDevice(settings);
+            var maintenance = new Maintenance(device);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://" + settings.Ip + ":8080/");
             if (settings.WsdlPort != 8080) listener.Prefixes.Add("http://" + settings.Ip + ":" + settings.WsdlPort + "/");
@@ -68,17 +74,23 @@ namespace DeviceStandIn
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Serve(device, context));
+                ThreadPool.QueueUserWorkItem(_ => Serve(device, maintenance, context));
             }
         }
 
-        private static void Serve(Device device, HttpListenerContext context)
+        private static void Serve(Device device, Maintenance maintenance, HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
             HttpListenerResponse response = context.Response;
             try
             {
                 string text;
+                if (maintenance.RestartingUntil > DateTime.UtcNow)
+                {
+                    response.StatusCode = 503;
+                    response.Close();
+                    return;
+                }
                 if (request.HttpMethod == "GET")
                 {
                     if (!request.Url.AbsolutePath.Equals("/" + device.Kind + ".wsdl", StringComparison.OrdinalIgnoreCase) && request.Url.Query != "?wsdl")
@@ -98,6 +110,10 @@ namespace DeviceStandIn
                     if (action.StartsWith(Wsdl.SiLANs + "/", StringComparison.Ordinal))
                     {
                         text = Soap.Envelope(device.Handle(op, operation));
+                    }
+                    else if (action.StartsWith(Maintenance.Ns + "/", StringComparison.Ordinal))
+                    {
+                        text = maintenance.Handle(op, operation, request, response);
                     }
                     else
                     {

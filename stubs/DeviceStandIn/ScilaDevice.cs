@@ -51,6 +51,35 @@ namespace DeviceStandIn
             if (_temperatureControl) _water = Math.Max(0, _water - seconds / 600);
         }
 
+        /// <summary>
+        /// The live state as DeviceData sends it: temperatures in 1/100 °C, control 0/1, liquid level (Empty 0 .. Full 3), drawers
+        /// not closed as bits 0..3, valves open as bits (H2O 1, Gas_Normal 2, Gas_Boost 4), flow (OK 0, NOK 1).
+        /// </summary>
+        public int[] DeviceData()
+        {
+            lock (_sync)
+            {
+                Update();
+                string[] valves = ValveStates();
+                return new[]
+                {
+                    (int)Math.Round(_temperature * 100), (int)Math.Round(_targetTemperature * 100), _temperatureControl ? 1 : 0,
+                    Array.IndexOf(new[] { "Empty", "Low", "Normal", "Full" }, Level),
+                    _drawers.Select((d, i) => d == "Closed" ? 0 : 1 << i).Sum(),
+                    valves.Select((v, i) => v == "Opened" ? 1 << i : 0).Sum(),
+                    _co2Control ? 0 : 1
+                };
+            }
+        }
+
+        private string Level => _water > 95 ? "Full" : _water > 40 ? "Normal" : _water > 10 ? "Low" : "Empty";
+
+        private string[] ValveStates()
+        {
+            bool gas = _co2Control && (!_intermittentFlow || DateTime.UtcNow.Second % 10 < 5);
+            return new[] { _water < 40 && _temperatureControl ? "Opened" : "Closed", gas ? "Opened" : "Closed", _boostUntil > DateTime.UtcNow ? "Opened" : "Closed" };
+        }
+
         private string BoostState
         {
             get
@@ -182,8 +211,7 @@ namespace DeviceStandIn
                         lock (_sync)
                         {
                             Update();
-                            string level = _water > 95 ? "Full" : _water > 40 ? "Normal" : _water > 10 ? "Low" : "Empty";
-                            return Readings(P("LiquidLevel", "String", level));
+                            return Readings(P("LiquidLevel", "String", Level));
                         }
                     };
                 case "GetValveStatus":
@@ -191,10 +219,8 @@ namespace DeviceStandIn
                     {
                         lock (_sync)
                         {
-                            bool gas = _co2Control && (!_intermittentFlow || DateTime.UtcNow.Second % 10 < 5);
-                            return Readings(P("H2O", "String", _water < 40 && _temperatureControl ? "Opened" : "Closed"),
-                                               P("Gas_Normal", "String", gas ? "Opened" : "Closed"),
-                                               P("Gas_Boost", "String", _boostUntil > DateTime.UtcNow ? "Opened" : "Closed"));
+                            string[] valves = ValveStates();
+                            return Readings(P("H2O", "String", valves[0]), P("Gas_Normal", "String", valves[1]), P("Gas_Boost", "String", valves[2]));
                         }
                     };
             }

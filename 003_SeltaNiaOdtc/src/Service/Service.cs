@@ -380,6 +380,10 @@ namespace SeltaNia.Odtc.Service
 
 						protocol = response.Body.result.protocol;
 					}
+					catch (System.Security.Authentication.AuthenticationException)
+					{
+						throw;
+					}
 					catch (TimeoutException)
 					{
 						throw;
@@ -546,6 +550,10 @@ namespace SeltaNia.Odtc.Service
 					{
 						throw new System.Security.Authentication.AuthenticationException();
 					}
+				}
+				catch (System.Security.Authentication.AuthenticationException)
+				{
+					throw;
 				}
 				catch (Exception ex)
 				{
@@ -983,7 +991,7 @@ namespace SeltaNia.Odtc.Service
 					_endpoint
 					);
 			client.Endpoint.Binding.SendTimeout = TimeSpan.FromSeconds(10); // https may need more time to respond
-			client.Endpoint.Binding.ReceiveTimeout = TimeSpan.FromMilliseconds(10);
+			client.Endpoint.Binding.ReceiveTimeout = TimeSpan.FromSeconds(10);
 			client.Open();
 
 
@@ -1009,9 +1017,9 @@ namespace SeltaNia.Odtc.Service
 			}
 			catch (Exception ex)
 			{
-				if (ex.InnerException != null)
+				if (ex.InnerException != null || ex is WebException)
 				{
-					if (ex.InnerException is WebException wex)
+					if ((ex.InnerException ?? ex) is WebException wex)
 					{
 						if (wex.Status == WebExceptionStatus.ProtocolError)
 						{
@@ -1055,6 +1063,7 @@ namespace SeltaNia.Odtc.Service
 			{
 				if (disposing)
 				{
+					ReceiverService.Instance.OnResponse -= ReceiverService_OnResponse;
 					try
 					{
 						_serviceHost?.Close();

@@ -11,7 +11,7 @@ using SeltaNia.Scila.ServiceScila;
 
 namespace SeltaNia.Scila.Service
 {
-    public class Service : SeltaNia.DeviceService.Service
+    public class Service : SeltaNia.DeviceService.Service, IServiceInterface
     {
         private readonly System.ServiceModel.EndpointAddress _endpoint;
         private System.ServiceModel.ServiceHost _serviceHost;
@@ -807,9 +807,9 @@ namespace SeltaNia.Scila.Service
             }
             catch (Exception e)
             {
-                if (e.InnerException is WebException)
+                if ((e.InnerException ?? e) is WebException)
                 {
-                    WebException we = e.InnerException as WebException;
+                    WebException we = (e.InnerException ?? e) as WebException;
                     if (we.Status == WebExceptionStatus.ProtocolError &&
                         (we.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Forbidden)
                     {
@@ -850,6 +850,7 @@ namespace SeltaNia.Scila.Service
             {
                 if (disposing)
                 {
+                    LLReceiver.ReceiverService.Instance.OnResponse -= ReceiverService_OnResponse;
                     try
                     {
                         this._serviceHost?.Close();

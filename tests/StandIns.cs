@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Starts a stand-in ODTC on 127.0.0.2 and a stand-in SCILA on 127.0.0.3 for the tests of a collection.
+    /// </summary>
+    public sealed class StandIns : IDisposable
+    {
+        public const string OdtcIp = "127.0.0.2";
+        public const string ScilaIp = "127.0.0.3";
+        public const string ApiKey = "API_KEY_PLACEHOLDER";
+        public const double TimeFactor = 20;
+
+        // the credentials the program's callers send
+        private static readonly string[] Credentials =
+        {
+            "<sila-login>:<sila-password>", "welnenix:password", "<SERVICE_USER>:<SERVICE_PASSWORD>",
+            "<service-user>:<service-password>", "USER_PLACEHOLDER:PASSWORD_PLACEHOLDER"
+        };
+
+        private readonly Process _odtc;
+        private readonly Process _scila;
+
+        public StandIns()
+        {
+            _odtc = Start("odtc", OdtcIp);
+            _scila = Start("scila", ScilaIp);
+            WaitFor(OdtcIp);
+            WaitFor(ScilaIp);
+        }
+
+        private static Process Start(string kind, string ip)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
+            string args = $"\"{exe}\" --kind {kind} --ip {ip} --time-factor {TimeFactor} --api-key {ApiKey}";
+            foreach (string c in Credentials) args += " --credentials \"" + c + "\"";
+            var info = new ProcessStartInfo("mono", args)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            var process = Process.Start(info);
+            var log = new StreamWriter(Path.Combine(Path.GetTempPath(), "standin-" + kind + ".log")) { AutoFlush = true };
+            process.OutputDataReceived += (s, e) => { lock (log) log.WriteLine(e.Data); };
+            process.ErrorDataReceived += (s, e) => { lock (log) log.WriteLine(e.Data); };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            return process;
+        }
+
+        private static void WaitFor(string ip)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (var client = new TcpClient())
+                    {
+                        client.Connect(ip, 8080);
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("stand-in at " + ip + " did not start");
+        }
+
+        public void Dispose()
+        {
+            foreach (Process p in new[] { _odtc, _scila })
+            {
+                try
+                {
+                    p.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+        }
+    }
+
+    [CollectionDefinition("devices")]
+    public class DevicesCollection : ICollectionFixture<StandIns>
+    {
+    }
+}
