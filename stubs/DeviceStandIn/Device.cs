@@ -108,6 +108,7 @@ namespace DeviceStandIn
             XNamespace ns = Wsdl.SiLANs;
             int requestId = Soap.Int(request, "requestId") ?? 0;
             string lockId = Soap.Text(request, "lockId");
+            Log.Sila(op + ";" + requestId + ";request");
             try
             {
                 if (op == "GetStatus") return GetStatus(op);
@@ -126,6 +127,7 @@ namespace DeviceStandIn
             catch (Refusal r)
             {
                 Log.Write(op + " refused: " + r.Code + " " + r.Message);
+                Log.Sila(op + ";" + requestId + ";" + r.Code + ";" + r.Message);
                 return Answer(op, r.Code, r.Message, TimeSpan.Zero);
             }
             catch (FormatException f)
@@ -352,6 +354,7 @@ namespace DeviceStandIn
                                       Soap.ReturnValue(ns, "returnValue", code, message, TimeSpan.Zero, DeviceClassValue()),
                                       new XElement(ns + "responseData", data ?? "")));
             Log.Write(job.Op + " finished: " + code + " " + message);
+            Log.Sila(job.Op + ";" + job.RequestId + ";" + code + ";" + message);
             job.Done.Set();
         }
 

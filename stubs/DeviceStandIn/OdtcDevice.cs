@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
@@ -223,6 +224,12 @@ namespace DeviceStandIn
                     pending.Clear();
                 }
             });
+            lock (_sync)
+            {
+                string sep = Parameters["CSVSeparatorCharacter"].Value;
+                File.WriteAllLines(Path.Combine(Log.Root, "Traces", DateTime.Now.ToString("yyyy-MM-dd_HHmmss", CultureInfo.InvariantCulture) + ".csv"),
+                                   _lastRun.Select(v => string.Join(sep, v.Select(x => x.ToString(CultureInfo.InvariantCulture)))));
+            }
             return null;
         }
 

@@ -2,6 +2,7 @@
 // Device Manager and its libraries: WSDL and SiLA device service (port 8080, WSDL also on port 80), events to the PMS.
 // Usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>]
 //                          [--wsdl-port <port>] [--credentials <user>:<password>]... [--api-key <key>]
+//                          [--log-root <folder served by FTP>]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,7 @@ namespace DeviceStandIn
         public int WsdlPort = 80;
         public readonly HashSet<string> Credentials = new HashSet<string>();
         public string ApiKey = "";
+        public string LogRoot;
 
         public static Settings Parse(string[] args)
         {
@@ -41,10 +43,12 @@ namespace DeviceStandIn
                     case "--wsdl-port": s.WsdlPort = int.Parse(v, CultureInfo.InvariantCulture); break;
                     case "--credentials": s.Credentials.Add(v); break;
                     case "--api-key": s.ApiKey = v; break;
+                    case "--log-root": s.LogRoot = v; break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             }
             if (s.Kind != "odtc" && s.Kind != "scila") throw new ArgumentException("--kind must be odtc or scila");
+            s.LogRoot = s.LogRoot ?? Path.Combine(Path.GetTempPath(), "standin-" + s.Ip);
             return s;
         }
     }
@@ -61,15 +65,25 @@ namespace DeviceStandIn
             catch (Exception e)
             {
                 Console.Error.WriteLine(e.Message);
-                Console.Error.WriteLine("usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>] [--wsdl-port <port>] [--credentials <user>:<password>]... [--api-key <key>]");
+                Console.Error.WriteLine("usage: DeviceStandIn.exe --kind odtc|scila --ip <address> [--mask <mask>] [--gateway <address>] [--time-factor <n>] [--wsdl-port <port>] [--credentials <user>:<password>]... [--api-key <key>] [--log-root <folder>]");
                 return 2;
             }
+            string kindFolder = settings.Kind == "odtc" ? "Odtc" : "Scila";
+            foreach (string folder in settings.Kind == "odtc" ? new[] { kindFolder, "Traces", "SiLA" } : new[] { kindFolder, "SiLA" })
+            {
+                Directory.CreateDirectory(Path.Combine(settings.LogRoot, folder));
+            }
+            Log.Root = settings.LogRoot;
+            Log.Kind = settings.Kind;
+            Log.TraceFile = Path.Combine(settings.LogRoot, kindFolder, "Device.log");
             Device device = settings.Kind == "odtc" ? (Device)new OdtcDevice(settings) : new ScilaDevice(settings);
             var maintenance = new Maintenance(device);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://" + settings.Ip + ":8080/");
             if (settings.WsdlPort != 8080) listener.Prefixes.Add("http://" + settings.Ip + ":" + settings.WsdlPort + "/");
             listener.Start();
+            new Discovery(device).Start();
+            Discovery.ServeLogs(settings);
             Log.Write(device.Name + " (" + device.Contract + ") at http://" + settings.Ip + ":8080/, time factor " + settings.TimeFactor);
             while (true)
             {

@@ -122,11 +122,32 @@ namespace DeviceStandIn
         }
     }
 
+    /// <summary>
+    /// The device's log (Odtc/Device.log, Scila/Device.log) and SiLA trace (ODTC: SiLA/SiLA.log; SCILA: SiLA/Trace_#n.txt,
+    /// a new file every 100 lines), in the folder served by FTP.
+    /// </summary>
     internal static class Log
     {
         public static string TraceFile { get; set; }
 
+        public static string Root { get; set; }
+
+        public static string Kind { get; set; }
+
         private static readonly object Sync = new object();
+        private static int _silaLines;
+
+        public static void Sila(string text)
+        {
+            if (Root == null) return;
+            string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + ";" + text + Environment.NewLine;
+            lock (Sync)
+            {
+                string file = Kind == "odtc" ? "SiLA.log" : "Trace_#" + (_silaLines / 100 + 1) + ".txt";
+                File.AppendAllText(Path.Combine(Root, "SiLA", file), line);
+                _silaLines++;
+            }
+        }
 
         public static void Write(string text)
         {

@@ -4,7 +4,7 @@ using SeltaNia.DeviceFinder;
 
 namespace SeltaNia.Scila.Finder
 {
-	public sealed class ScilaFinder : Finder
+	public sealed class ScilaFinder : DeviceFinder.Finder
 	{
 		private const int LOCAL_PORT = 4711;
 		private const int REMOTE_PORT = 4711;
