@@ -83,21 +83,16 @@ namespace Tests
         }
 
         [Fact]
-        public void ScilaParametersAreReadByName()
+        public void ScilaParametersAndConfigurationAreWrittenAndReadBack()
         {
-            var set = new ParameterSet
-            {
-                ParameterList = new List<Parameter>
-                {
-                    new Parameter("WorkstationMode", "True", ParameterType.ParamTypeBoolean),
-                    new Parameter("Position", 3, ParameterType.ParamTypeInteger)
-                }
-            };
+            var parameters = new ScilaParameters(AsResponse(new ScilaParamsXml { Position = 3, WorkstationMode = true }.GetParamsXml()));
+            var configuration = new SeltaNia.Scila.ResponseDataTypes.ResponseDataGetConfiguration(
+                AsResponse(new ScilaConfigXml { LogLevel = SeltaNia.Scila.LogLevel.DEBUG, SoapCompression = false }.GetParamsXml()));
 
-            var read = new ScilaParameters(AsResponse(set.GetXML()));
-
-            Assert.Equal(3, read.Position);
-            Assert.True(read.WorkstationMode);
+            Assert.Equal(3, parameters.Position);
+            Assert.True(parameters.WorkstationMode);
+            Assert.Equal(SeltaNia.Scila.LogLevel.DEBUG, configuration.LogLevel);
+            Assert.False(configuration.SoapCompression);
         }
     }
 }

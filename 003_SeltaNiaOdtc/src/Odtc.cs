@@ -13,7 +13,7 @@ using System.ServiceModel.Description;
 using SeltaNia.Factory.API;
 using SeltaNia.DeviceService;
 using SeltaNia.DeviceService.API;
-using OdtcService_ns = SeltaNia.Odtc.Service.Service;
+using OdtcService_ns = SeltaNia.Odtc.Service.OdtcService;
 using Utilities;
 using SeltaNia.Response.DataEvent;
 

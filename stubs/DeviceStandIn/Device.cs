@@ -220,6 +220,7 @@ namespace DeviceStandIn
                         body = j => null;
                         break;
                     case "LockDevice":
+                        if (_lockId != null) throw new Refusal(5, "Device is already locked");
                         TimeSpan? timeout = Soap.Duration(request, "lockTimeout");
                         _lockId = Soap.Text(request, "lockId") ?? Guid.NewGuid().ToString();
                         _lockExpiry = timeout.HasValue && timeout.Value > TimeSpan.Zero ? DateTime.UtcNow + timeout.Value : (DateTime?)null;

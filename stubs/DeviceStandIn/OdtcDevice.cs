@@ -144,8 +144,10 @@ namespace DeviceStandIn
                 string error = e.Message;
                 return j => throw new DeviceError(1001, "MethodError", "Method " + name + " cannot run: " + error);
             }
-            TimeSpan total = duration;
-            return j => Run(j, name, total, segments);
+            // the device announces the expected duration and finishes a tenth earlier, so that its ResponseEvent is in time
+            TimeSpan total = TimeSpan.FromTicks(duration.Ticks * 9 / 10);
+            var scaled = segments.Select(x => Tuple.Create(x.Item1 * 0.9, x.Item2, x.Item3, x.Item4)).ToList();
+            return j => Run(j, name, total, scaled);
         }
 
         /// <summary>The method's ramps and plateaus (seconds, from, to, lid), loops expanded, scaled to the expected duration.</summary>
