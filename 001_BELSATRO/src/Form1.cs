@@ -88,7 +88,7 @@ namespace BELSATRO
 
 			if (Properties.Preferences.Default.General_PreventSystemSleep)
 			{
-				if (NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_CONTINUOUS | NativeMethods.EXECUTION_STATE.ES_SYSTEM_REQUIRED) == 0)
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT && NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_CONTINUOUS | NativeMethods.EXECUTION_STATE.ES_SYSTEM_REQUIRED) == 0)
 				{
 					MessageBox.Show("'Prevent Idle Sleep' failed. Contact system administrator or disable option.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
@@ -143,7 +143,7 @@ namespace BELSATRO
 			bool running = false;
 			try
 			{
-				if (_trueTabControl1.TabPages[_trueTabControl1.SelectedIndex].Controls[0] is UcLayout ucLayout)
+				if (e.TabPage.Controls[0] is UcLayout ucLayout)
 				{
 					var deviceControl = ucLayout.DeviceControl;
 					if (deviceControl != null)
@@ -836,6 +836,7 @@ namespace BELSATRO
 							try
 							{
 								device = DeviceFactory.Create(_pms, wsdl, TimeSpan.FromSeconds(extraTimeout), expectedDeviceId, lockId);
+								device.Disposed += Device_Disposed;
 								success = true;
 								continue;
 							}
@@ -888,23 +889,9 @@ namespace BELSATRO
 
 		private static IPEndPoint QueryRoutingInterface(Socket socket, IPEndPoint remoteEndPoint)
 		{
-			SocketAddress address = remoteEndPoint.Serialize();
-
-			byte[] remoteAddrBytes = new byte[address.Size];
-			for (int i = 0; i < address.Size; i++)
-			{
-				remoteAddrBytes[i] = address[i];
-			}
-
-			byte[] outBytes = new byte[remoteAddrBytes.Length];
-			socket.IOControl(IOControlCode.RoutingInterfaceQuery, remoteAddrBytes, outBytes);
-
-			for (int i = 0; i < address.Size; i++)
-			{
-				address[i] = outBytes[i];
-			}
-
-			return (IPEndPoint)remoteEndPoint.Create(address);
+			// the routing interface's address is the local end point of a UDP socket connected to the device
+			socket.Connect(remoteEndPoint);
+			return (IPEndPoint)socket.LocalEndPoint;
 		}
 
 		private void Device_Disposed(object sender, EventArgs e)
@@ -1307,7 +1294,7 @@ namespace BELSATRO
 				return;
 			}
 			
-			var f = new FormDeviceInfos(ucLayout.SiLADevice);
+			var f = new FormDeviceInfos(ucLayout.SiLADevice, ucLayout.SiLADevice.LockId);
 			f.Show();
 		}
 
@@ -2097,7 +2084,8 @@ namespace BELSATRO
 				}
 			}
 
-			NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_CONTINUOUS);
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) // kernel32 only on Windows
+				NativeMethods.SetThreadExecutionState(NativeMethods.EXECUTION_STATE.ES_CONTINUOUS);
 
 			base.Dispose(disposing);
 		}

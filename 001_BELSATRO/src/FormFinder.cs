@@ -463,10 +463,37 @@ namespace BELSATRO
 
         private async void DisableLlAPIToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            await SwitchLowLevelApi(false);
         }
 
         private async void EnableLlApiToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            await SwitchLowLevelApi(true);
+        }
+
+        private async System.Threading.Tasks.Task SwitchLowLevelApi(bool enable)
+        {
+            if (_selectedEndpoint == null) return;
+            System.Security.SecureString key = LowLevel.AskApiKey(this, Text);
+            if (key == null) return;
+            FinderResult device = _selectedEndpoint;
+            string message = await System.Threading.Tasks.Task.Run(() =>
+            {
+                try
+                {
+                    using (IServiceInterface service = ServiceFactory.Create(device))
+                    {
+                        EnableRV result = enable ? service.Service_EnableLowLevelApi(LowLevel.User, LowLevel.Password, key)
+                                                 : service.Service_DisableLowLevelApi(LowLevel.User, LowLevel.Password, key);
+                        return result.Result ? "Low-level API " + (enable ? "enabled." : "disabled.") : result.Message;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    return ex.Message;
+                }
+            });
+            MessageBox.Show(message, device.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         #endregion

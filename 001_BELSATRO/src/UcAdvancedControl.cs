@@ -15,6 +15,7 @@ using SeltaNia;
 using SeltaNia.API;
 using SeltaNia.Response;
 using BELSATRO.Properties;
+using BELSATRO.Preferences;
 
 namespace BELSATRO
 {
@@ -1870,6 +1871,8 @@ namespace BELSATRO
         private bool _aborted;
         private bool _spaceHandled;
         private System.Windows.Forms.Form _parentForm;
+
+        internal bool IsBatchRunning => btAbort.Enabled;
 
         private void BtRun_KeyDown(object sender, KeyEventArgs e)
         {

@@ -139,7 +139,7 @@ namespace BELSATRO
       dgvResponseEvents.Rows[idx].Cells[0].Tag = ea.Response.ResponseData;
       dgvResponseEvents.Rows[idx].Cells[0].ToolTipText = $"PMS:\t{DateTime.Now}\nDevice:\t{FromUnixTime(ea.Response.ReturnValue.DeviceClass)}";
 
-      while (dgvResponseEvents.RowCount > Preferences.Default.Advanced_ListMaxRows) dgvResponseEvents.Rows.RemoveAt(0);
+      while (dgvResponseEvents.RowCount > Properties.Preferences.Default.Advanced_ListMaxRows) dgvResponseEvents.Rows.RemoveAt(0);
       dgvResponseEvents.FirstDisplayedScrollingRowIndex = dgvResponseEvents.RowCount - 1;
       dgvResponseEvents.ResumeLayout();
     }

@@ -79,8 +79,8 @@ namespace BELSATRO
                 _control.Log($"SetConfiguration(SysDateTime={dtSet})");
 
                 _scila.SetConfiguration(
-                    pumpFlowrate: null,
-                    hotelName: null,
+                    configLevel: null,
+                    password: null,
                     new ScilaConfigXml
                     {
                         SysDateTime = dtSet,
@@ -150,7 +150,7 @@ namespace BELSATRO
 
         private void BtDeviceNetworkConfiguration_Click(object sender, EventArgs e)
         {
-            using (FormNetworkSettings f = new FormNetworkSettings(control: _control))
+            using (FormNetworkSettings f = new FormNetworkSettings(deviceControl: _control))
             {
                 f.StartPosition = FormStartPosition.CenterParent;
                 f.ShowDialog();
@@ -218,7 +218,7 @@ namespace BELSATRO
 
             if (success)
             {
-                if (valveState == ValveState.On)
+                if (valveState == ValveState.Opened)
                 {
                     // CO2 in normal flow mode enabled
                     radioButtonNormalFlowEnabled.Checked = true;

@@ -196,7 +196,7 @@ namespace SeltaNia
         {
             lock (_receiverSync)
             {
-                if (_host == null) throw new EventReceiverException("EventReceiver is not started.");
+                if (_host == null) return;
                 NetworkChange.NetworkAddressChanged -= NetworkAddressChanged;
                 try
                 {
