@@ -271,6 +271,8 @@ namespace BELSATRO
 			toolStripContainer.BottomToolStripPanel.PerformLayout();
 			toolStripContainer.ContentPanel.ResumeLayout(false);
 			toolStripContainer.TopToolStripPanel.ResumeLayout(false);
+			// room for the rows of the menu and the tool strips also where the panel does not size itself (Mono)
+			toolStripContainer.TopToolStripPanel.MinimumSize = new Size(0, menuStrip1.Height + toolStripConnection.Height);
 			toolStripContainer.TopToolStripPanel.PerformLayout();
 			toolStripContainer.ResumeLayout(false);
 			toolStripContainer.PerformLayout();

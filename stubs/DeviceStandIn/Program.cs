@@ -78,12 +78,12 @@ namespace DeviceStandIn
             Log.TraceFile = Path.Combine(settings.LogRoot, kindFolder, "Device.log");
             Device device = settings.Kind == "odtc" ? (Device)new OdtcDevice(settings) : new ScilaDevice(settings);
             var maintenance = new Maintenance(device);
+            new Discovery(device).Start();
+            Discovery.ServeLogs(settings);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://" + settings.Ip + ":8080/");
             if (settings.WsdlPort != 8080) listener.Prefixes.Add("http://" + settings.Ip + ":" + settings.WsdlPort + "/");
             listener.Start();
-            new Discovery(device).Start();
-            Discovery.ServeLogs(settings);
             Log.Write(device.Name + " (" + device.Contract + ") at http://" + settings.Ip + ":8080/, time factor " + settings.TimeFactor);
             while (true)
             {

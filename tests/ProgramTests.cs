@@ -1,0 +1,168 @@
+using System;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+using BELSATRO;
+using BELSATRO.Preferences;
+using SeltaNia;
+using Xunit;
+using Preferences = BELSATRO.Properties.Preferences;
+
+namespace Tests
+{
+    /// <summary>
+    /// The program's own parts: preferences, dialogs, the classic finder.
+    /// </summary>
+    [Collection("devices")]
+    public class ProgramTests
+    {
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>Closes the program's message boxes that a step opens, and counts them.</summary>
+        internal static int CloseMessageBoxes(Action step)
+        {
+            int closed = 0;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.OfType<FormMessageBox>().ToList())
+                {
+                    box.DialogResult = DialogResult.OK;
+                    closed++;
+                }
+            };
+            timer.Start();
+            try
+            {
+                step();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return closed;
+        }
+
+        [Fact]
+        public void PreferencesPagesSaveTheirSettings()
+        {
+            Preferences settings = Preferences.Default;
+            NetworkInterface nic = NetworkInterface.GetAllNetworkInterfaces().First(n => n.OperationalStatus == OperationalStatus.Up &&
+                                                                                        n.GetIPProperties().UnicastAddresses.Any(a => a.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork));
+            using (var form = new Form())
+            using (var network = new UcNetwork(settings))
+            using (var proxy = new UcNetworkProxy(settings))
+            using (var logging = new BELSATRO.Preferences.UcLogging(settings))
+            {
+                form.Controls.AddRange(new Control[] { network, proxy, logging });
+                form.Show();
+                Application.DoEvents();
+                network.Controls.OfType<RadioButton>().Single(r => r.Text == "Manual").Checked = true;
+                ComboBox adapters = network.Controls.OfType<ComboBox>().Single();
+                adapters.SelectedIndex = adapters.Items.Cast<object>().ToList().FindIndex(a => a.ToString().StartsWith(nic.Name + " "));
+                Field<RadioButton>(proxy, "radioButtonCustom").Checked = true;
+                Field<CheckBox>(proxy, "checkBoxPassword").Checked = true;
+                Field<TextBox>(proxy, "tbPwd").Text = "proxy-secret";
+                Field<CheckBox>(logging, "cbVerbose").Checked = true;
+                settings.Save();
+                settings.Reload();
+
+                Assert.True(settings.Network_ManualAdapter);
+                Assert.Equal(nic.Id, network.GetNic().Id);
+                Assert.Null(network.PreCheck());
+                Assert.Equal(ProxySetting.Manual, settings.Connection_Proxy_ProxySelection);
+                Assert.NotEqual("proxy-secret", settings.Connection_Proxy_Pwd);
+                Assert.Equal("proxy-secret", new System.Net.NetworkCredential("", DataProtection.DecryptString(settings.Connection_Proxy_Pwd)).Password);
+                Assert.True(settings.Logging_Verbose);
+            }
+            settings.Reset();
+        }
+
+        [Fact]
+        public void TheAdapterChoiceNamesWhatIsMissing()
+        {
+            Preferences settings = Preferences.Default;
+            settings.Network_ManualAdapter = true;
+            settings.Network_AdapterId = "no-such-adapter";
+            using (var network = new UcNetwork(settings))
+            {
+                Assert.Equal("Manual: Preferred adapter not found.", Assert.Throws<InvalidOperationException>(() => network.GetNic()).Message);
+                settings.Network_AdapterId = "";
+                Assert.NotNull(network.PreCheck());
+            }
+            settings.Reload();
+        }
+
+        [Fact]
+        public void TheRequestDialogChecksItsInput()
+        {
+            using (var request = new FormRequestMessageBox("IP Address", "Enter IP Address", @"^\d+\.\d+\.\d+\.\d+$", "", "SCILA", "ODTC"))
+            {
+                TextBox input = request.Controls.OfType<TextBox>().Single();
+                Button ok = request.Controls.OfType<Button>().Single(b => b.Text == "OK");
+                request.Controls.OfType<ComboBox>().Single().SelectedIndex = 1;
+                input.Text = "10.0.0";
+                bool refused = ok.Enabled;
+                input.Text = "10.0.0.7";
+
+                Assert.False(refused);
+                Assert.True(ok.Enabled);
+                Assert.Equal("10.0.0.7", request.Result);
+                Assert.Equal("ODTC", request.Choice);
+            }
+        }
+
+        [Fact]
+        public void ThePasswordFormAdmitsOnlyTheCheckedPassword()
+        {
+            byte[] check;
+            using (var sha = SHA1.Create()) check = sha.ComputeHash(Encoding.UTF8.GetBytes("right"));
+            foreach (byte[] value in new[] { new byte[20], check })
+            {
+                using (var request = new FormRequestMessageBox("Enter Password", value))
+                {
+                    request.Show();
+                    request.Controls.OfType<TextBox>().Single().Text = "right";
+                    int boxes = CloseMessageBoxes(() => request.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick());
+
+                    Assert.Equal(value == check ? DialogResult.OK : DialogResult.None, request.DialogResult);
+                    Assert.Equal(value == check ? 0 : 1, boxes);
+                }
+            }
+        }
+
+        [Fact]
+        public void ClosingAsksWithTheAnswersTheMainWindowReads()
+        {
+            using (var many = new FormRequestExit("Device Manager", true))
+            using (var one = new FormRequestExit("Device Manager", false, true, "SCILA_5C0003"))
+            {
+                Func<Form, DialogResult[]> results = f => f.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Select(b => b.DialogResult).OrderBy(r => r).ToArray();
+
+                Assert.Equal(new[] { DialogResult.OK, DialogResult.Cancel, DialogResult.No }, results(many));
+                Assert.Contains(many.Controls.OfType<Label>(), l => l.Text.Contains("batch is running"));
+                Assert.Equal(new[] { DialogResult.OK, DialogResult.Cancel }, results(one));
+                Assert.Contains(one.Controls.OfType<Label>(), l => l.Text.Contains("SCILA_5C0003"));
+            }
+        }
+
+        [Fact]
+        public void TheClassicFinderListsTheScila()
+        {
+            using (var finder = new FormLegacyFinder(DiscoveryAndLogTests.Loopback.Id))
+            {
+                finder.Show();
+                finder.Controls.OfType<Button>().Single(b => b.Text == "Search").PerformClick();
+                ListView list = finder.Controls.OfType<ListView>().Single();
+
+                Assert.Equal("SCILA_5C0003", list.Items.Cast<ListViewItem>().Single().Text);
+            }
+        }
+    }
+}
