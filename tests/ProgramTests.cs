@@ -67,6 +67,8 @@ namespace Tests
                 ComboBox adapters = network.Controls.OfType<ComboBox>().Single();
                 adapters.SelectedIndex = adapters.Items.Cast<object>().ToList().FindIndex(a => a.ToString().StartsWith(nic.Name + " "));
                 Field<RadioButton>(proxy, "radioButtonCustom").Checked = true;
+                settings.Connection_Proxy_Address = "proxy.lab";
+                settings.Connection_Proxy_Port = 3128;
                 Field<CheckBox>(proxy, "checkBoxPassword").Checked = true;
                 Field<TextBox>(proxy, "tbPwd").Text = "proxy-secret";
                 Field<CheckBox>(logging, "cbVerbose").Checked = true;

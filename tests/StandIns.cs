@@ -5,6 +5,8 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>
@@ -26,13 +28,19 @@ namespace Tests
 
         private readonly Process _odtc;
         private readonly Process _scila;
+        private static readonly string Lab = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "stubs", "devices.sh");
 
         public StandIns()
         {
+            // a stand-in ODTC (10.211.0.2) and SCILA (10.211.0.3) behind the veth adapter dm-pc, for the main window
+            Run("bash", "\"" + Lab + "\" stop");
+            Run("bash", "\"" + Lab + "\" start " + TimeFactor);
             _odtc = Start("odtc", OdtcIp);
             _scila = Start("scila", ScilaIp);
             WaitFor(OdtcIp);
             WaitFor(ScilaIp);
+            WaitFor("10.211.0.2");
+            WaitFor("10.211.0.3");
         }
 
         private static Process Start(string kind, string ip)
@@ -53,6 +61,14 @@ namespace Tests
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
             return process;
+        }
+
+        private static void Run(string file, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false }))
+            {
+                p.WaitForExit();
+            }
         }
 
         private static void WaitFor(string ip)
@@ -77,6 +93,7 @@ namespace Tests
 
         public void Dispose()
         {
+            Run("bash", "\"" + Lab + "\" stop");
             foreach (Process p in new[] { _odtc, _scila })
             {
                 try
@@ -90,7 +107,7 @@ namespace Tests
         }
     }
 
-    [CollectionDefinition("devices")]
+    [CollectionDefinition("devices", DisableParallelization = true)]
     public class DevicesCollection : ICollectionFixture<StandIns>
     {
     }

@@ -236,7 +236,7 @@ namespace DeviceStandIn
                     default:
                         if (_state == "Busy" || _state == "Paused")
                         {
-                            if (!BusyAllowed(op)) throw new Refusal(9, op + " is not allowed in state " + _state);
+                            if (!BusyAllowed(op) && !Reading(op)) throw new Refusal(9, op + " is not allowed in state " + _state);
                         }
                         else if (!commandState)
                         {
@@ -246,7 +246,7 @@ namespace DeviceStandIn
                         if (body == null) throw new Refusal(4, "Unknown command " + op);
                         break;
                 }
-                bool busy = Array.IndexOf(NotBusyBlocked, op) < 0 && _running == null;
+                bool busy = Array.IndexOf(NotBusyBlocked, op) < 0 && !Reading(op) && _running == null;
                 var job = new Job { RequestId = requestId, Op = op, FromState = _state };
                 if (busy)
                 {
@@ -277,6 +277,12 @@ namespace DeviceStandIn
         {
             returnCode = 1;
             return input;
+        }
+
+        /// <summary>Readings neither make the device busy nor wait for it.</summary>
+        private static bool Reading(string op)
+        {
+            return op.StartsWith("Get", StringComparison.Ordinal) || op == "ReadActualTemperature";
         }
 
         /// <summary>Device commands that may run while another command runs.</summary>

@@ -49,11 +49,9 @@ namespace BELSATRO
                 devicePage.Controls.Add(panel);
             }
             _top.TabPages.Add(devicePage);
-            var bottom = new TabControl { Dock = DockStyle.Fill };
-            bottom.TabPages.Add(new TabPage("Log"));
-            bottom.TabPages[0].Controls.Add(logBox);
-            bottom.TabPages.Add(new TabPage("Commands"));
-            bottom.TabPages[1].Controls.Add(_commandLog);
+            var bottom = new SplitContainer { Dock = DockStyle.Fill };
+            bottom.Panel1.Controls.Add(logBox);
+            bottom.Panel2.Controls.Add(_commandLog);
             var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             split.Panel1.Controls.Add(_top);
             split.Panel2.Controls.Add(bottom);

@@ -83,7 +83,7 @@ namespace BELSATRO.Preferences
         private static NetworkInterface[] Usable(bool manual, bool allowWiFi)
         {
             return NetworkInterface.GetAllNetworkInterfaces()
-                                   .Where(n => n.OperationalStatus == OperationalStatus.Up && IPv4(n).Length > 0)
+                                   .Where(n => (n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback) && IPv4(n).Length > 0)
                                    .Where(n => manual || n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                                    .Where(n => n.NetworkInterfaceType != NetworkInterfaceType.Wireless80211 || (manual && allowWiFi))
                                    .ToArray();

@@ -19,7 +19,7 @@ namespace SeltaNia
         Message Receive(Message request);
     }
 
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, AddressFilterMode = AddressFilterMode.Any)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, AddressFilterMode = AddressFilterMode.Any, UseSynchronizationContext = false)]
     internal sealed class EventReceiver : IEventReceiver
     {
         private readonly PMS _pms;

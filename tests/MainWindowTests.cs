@@ -1,0 +1,224 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BELSATRO;
+using Microsoft.Win32;
+using SeltaNia;
+using SeltaNia.Odtc;
+using SeltaNia.Odtc.MethodXML;
+using Xunit;
+using Preferences = BELSATRO.Properties.Preferences;
+
+namespace Tests
+{
+    /// <summary>
+    /// The main window with the stand-in devices behind the veth adapter dm-pc, as a user runs it.
+    /// </summary>
+    internal sealed class MainWindow : IDisposable
+    {
+        public readonly Form1 Form;
+
+        public MainWindow()
+        {
+            Preferences settings = Preferences.Default;
+            settings.Network_ManualAdapter = true;
+            settings.Network_AdapterId = NetworkInterface.GetAllNetworkInterfaces().Single(n => n.Name == "dm-pc").Id;
+            settings.Save();
+            Form = new Form1();
+            Form.Show();
+            Wait(() => Field<NetworkInterface>("_theNic") != null, 10000);
+        }
+
+        public T Field<T>(string name)
+        {
+            return ProgramTests.Field<T>(Form, name);
+        }
+
+        public void Call(string handler)
+        {
+            Form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { null, EventArgs.Empty });
+        }
+
+        public static void Wait(Func<bool> done, int timeoutMs)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.ElapsedMilliseconds > timeoutMs) throw new TimeoutException();
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        public CustomTabControl Tabs => Field<CustomTabControl>("_trueTabControl1");
+
+        /// <summary>
+        /// Connects from the quick-connect box; returns the new tab's layout.
+        /// </summary>
+        public UcLayout Connect(string ip)
+        {
+            Field<ToolStripComboBox>("toolStripComboxDevice").Text = ip;
+            Assert.Equal(0, ProgramTests.CloseMessageBoxes(() => Call("ToolStripSplitButtonConnectDisconnect_ButtonClick")));
+            return (UcLayout)Tabs.SelectedTab.Controls[0];
+        }
+
+        public void Dispose()
+        {
+            foreach (TabPage page in Tabs.TabPages.Cast<TabPage>().ToList()) page.Dispose();
+            Form.Close();
+            Form.Dispose();
+            Field<PMS>("_pms").StopEventReceiver();
+        }
+    }
+
+    [Collection("devices")]
+    public class MainWindowTests
+    {
+        [Fact]
+        public void QuickConnectOpensATabWithTheDevicePanel()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout scila = app.Connect("10.211.0.3");
+                UcLayout odtc = app.Connect("10.211.0.2");
+
+                Assert.IsType<UcScilaControl>(scila.DeviceControl);
+                Assert.IsType<UcOdtcControl>(odtc.DeviceControl);
+                Assert.Equal(new[] { "SCILA_5C0003", "ODTC_0D0002" }, app.Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                Assert.Equal(new Uri("http://10.211.0.2:8080/"), odtc.SiLADevice.DeviceEndpointUri);
+            }
+        }
+
+        [Fact]
+        public void TheMandatoryToolbarDrivesTheDevice()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout layout = app.Connect("10.211.0.3");
+                app.Call("TsbInitialize_Click");
+                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Idle, 10000);
+                app.Call("TsbReset_Click");
+                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Standby, 10000);
+
+                MainWindow.Wait(() => ProgramTests.Field<DataGridView>(ProgramTests.Field<object>(layout, "_commandLog"), "dgvResponseEvents").Rows.Count >= 4, 10000);
+            }
+        }
+
+        [Fact]
+        public void LockAndUnlockFromTheDialog()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout layout = app.Connect("10.211.0.3");
+                using (var dialog = new FormLockUnlock(layout.DeviceControl))
+                {
+                    ProgramTests.Field<TextBox>(dialog, "tbLockId").Text = "bench-7";
+                    dialog.GetType().GetMethod("BtLock_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                    bool locked = PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).Locked;
+                    dialog.GetType().GetMethod("BtUnlock_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+
+                    Assert.True(locked);
+                    Assert.False(PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).Locked);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheOdtcPanelRunsAMethodAndGuardsItsTab()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout layout = app.Connect("10.211.0.2");
+                var odtc = (Odtc)layout.SiLADevice;
+                odtc.CloseDoor();
+                odtc.SetParameters(new OdtcParamsXml { MethodsXML = SilaTests.ShortMethods() });
+                var panel = (UcOdtcControl)layout.DeviceControl;
+                ListBox methods = ProgramTests.Field<ListBox>(panel, "_methods");
+                panel.RefreshStates();
+                MainWindow.Wait(() => methods.Items.Contains("Short"), 10000);
+                methods.SelectedItem = "Short";
+                panel.GetType().GetMethod("RunMethod", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, null);
+                MainWindow.Wait(() => layout.DeviceControl.IsBatchActive, 5000);
+
+                int asked = 0;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) => Application.OpenForms.OfType<FormRequestExit>().ToList().ForEach(f => { asked++; f.DialogResult = DialogResult.Cancel; });
+                timer.Start();
+                bool closed = app.Tabs.CloseTab(app.Tabs.SelectedTab);
+                timer.Dispose();
+                MainWindow.Wait(() => ProgramTests.Field<ProgressBar>(panel, "_progress").Value == 100, 15000);
+
+                Assert.False(closed);
+                Assert.Equal(1, asked);
+            }
+        }
+
+        [Fact]
+        public void TheScilaPanelControlsTheTemperature()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout layout = app.Connect("10.211.0.3");
+                var panel = (UcScilaControl)layout.DeviceControl;
+                ProgramTests.Field<NumericUpDown>(panel, "_target").Value = 31.5M;
+                Control group = panel.Controls.OfType<GroupBox>().First();
+                group.Controls.OfType<Button>().Single(b => b.Text == "Start Control").PerformClick();
+                MainWindow.Wait(() => ProgramTests.Field<Label>(panel, "_temperature").Text.Contains("control on"), 10000);
+
+                var read = System.Threading.Tasks.Task.Run(() => ((SeltaNia.Scila.Scila)layout.SiLADevice).GetTemperature());
+                MainWindow.Wait(() => read.IsCompleted, 10000);
+                var temperature = read.Result.ResponseData;
+                Assert.Equal(31.5, temperature.TargetTemperature);
+                Assert.True(temperature.TemperatureControl);
+                group.Controls.OfType<Button>().Single(b => b.Text == "Stop Control").PerformClick();
+            }
+        }
+
+        [Fact]
+        public void DeviceInfosAndNetworkSettingsReadTheDevice()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout layout = app.Connect("10.211.0.3");
+                using (var infos = new FormDeviceInfos(layout.SiLADevice, null))
+                using (var network = new FormNetworkSettings(layout.DeviceControl))
+                {
+                    object view = ProgramTests.Field<UcDeviceIdentificationView>(infos, "ucDeviceIdentificationView1");
+                    var identification = (ListView)typeof(UcPropertyView).GetField("_list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    network.GetType().GetMethod("BtGetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+
+                    Assert.Contains(identification.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "SCILA_5C0003");
+                    Assert.Contains("<IPAddress>10.211.0.3</IPAddress>", ProgramTests.Field<UcNetworkXml>(network, "ucNetworkXml1").GetNetworkXml());
+                }
+            }
+        }
+
+        [Fact]
+        public void RestrictionsComeFromTheRegistry()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager\Restrictions\"))
+            {
+                key.SetValue("Restrictions", (int)(OdtcRestrictions.Update | OdtcRestrictions.OdtcMethodManager), RegistryValueKind.DWord);
+            }
+            try
+            {
+                using (var app = new MainWindow())
+                {
+                    Assert.False(app.Field<ToolStripMenuItem>("toolStripMenuItemUpdate").Enabled);
+                    Assert.True(app.Field<ToolStripMenuItem>("toolStripMenuItemConfigure").Enabled);
+                    Assert.True(UcOdtcControl.DisableMethodManager);
+                }
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager");
+                UcOdtcControl.DisableMethodManager = false;
+            }
+        }
+    }
+}
