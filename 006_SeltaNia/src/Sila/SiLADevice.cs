@@ -187,6 +187,9 @@ namespace SeltaNia
             var pending = new PendingRequest { RequestId = requestId, CommandId = operation, Device = (SiLADevice)this, Watch = Stopwatch.StartNew() };
             if (asynchronous) Pms.AddPending(pending);
             object response;
+            // the call waits for its answer; that answer must not be queued behind the waiting window thread
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try
             {
                 response = method.Invoke(_channel, new[] { request });
@@ -195,6 +198,10 @@ namespace SeltaNia
             {
                 Pms.RemovePending(requestId);
                 throw new CommandException(operation, operation + " could not be sent: " + e.InnerException?.Message, e.InnerException);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
             }
             var rv = ReturnValue(response.GetType().GetField(operation + "Result")?.GetValue(response));
             Notify(new SynchronousCommandEventArgs(operation, requestId, values, rv, pending.Watch.Elapsed));
