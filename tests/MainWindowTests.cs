@@ -199,6 +199,29 @@ namespace Tests
         }
 
         [Fact]
+        public void LogFilesAreDownloadedAndZipped()
+        {
+            string target = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "logs-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(target);
+            PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080);
+            using (var logs = new FormLogs("SCILA_5C0003", "10.211.0.3"))
+            {
+                logs.Show();
+                ProgramTests.Field<TextBox>(logs, "tbPath").Text = target; // as the folder dialog sets it
+                ProgramTests.Field<Button>(logs, "btDownload").Enabled = true;
+                ProgramTests.Field<CheckBox>(logs, "checkBoxZip").Checked = true;
+                ProgramTests.Field<Button>(logs, "btDownload").PerformClick();
+                MainWindow.Wait(() => System.IO.File.Exists(System.IO.Path.Combine(target, "SiLA.zip")), 20000);
+
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(target, "Scila.zip")));
+                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(target, "SiLA.zip")))
+                {
+                    Assert.Contains(zip.Entries, e => e.Name.StartsWith("Trace_#"));
+                }
+            }
+        }
+
+        [Fact]
         public void RestrictionsComeFromTheRegistry()
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager\Restrictions\"))

@@ -30,7 +30,8 @@ namespace BELSATRO
         private void ProgressBar_Paint(object sender, PaintEventArgs e)
         {
             Rectangle rect = ProgressBar.ClientRectangle;
-            ProgressBarRenderer.DrawHorizontalBar(e.Graphics, rect);
+            e.Graphics.FillRectangle(SystemBrushes.Control, rect);
+            e.Graphics.DrawRectangle(SystemPens.ControlDark, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
             if (Maximum > Minimum)
             {
                 var fill = new Rectangle(rect.X + 1, rect.Y + 1, (int)((rect.Width - 2) * (double)(Value - Minimum) / (Maximum - Minimum)), rect.Height - 2);
