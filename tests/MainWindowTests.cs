@@ -222,6 +222,37 @@ namespace Tests
         }
 
         [Fact]
+        public void TheAdvancedPanelExecutesACommand()
+        {
+            // the advanced mode is behind its password; its panel is created directly here
+            using (var form = new Form())
+            using (SeltaNia.Scila.Scila scila = SilaTests.NewScila())
+            using (var advanced = new UcAdvancedControl(scila) { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(advanced);
+                form.Show();
+                ListView commands = ProgramTests.Field<ListView>(advanced, "lVCommands");
+                commands.Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
+                Application.DoEvents();
+                string[] shown = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    FormParams viewer = Application.OpenForms.OfType<FormParams>().FirstOrDefault();
+                    if (viewer == null) return;
+                    shown = ProgramTests.Field<DataGridView>(viewer, "_grid").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                    viewer.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
+                MainWindow.Wait(() => shown != null, 10000);
+                timer.Dispose();
+
+                Assert.Equal(new[] { "CurrentTemperature", "TargetTemperature", "TemperatureControl" }, shown);
+            }
+        }
+
+        [Fact]
         public void RestrictionsComeFromTheRegistry()
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager\Restrictions\"))
