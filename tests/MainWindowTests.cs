@@ -199,6 +199,89 @@ namespace Tests
         }
 
         [Fact]
+        public void TheConfigurePagesSetTheDevice()
+        {
+            using (var app = new MainWindow())
+            {
+                UcLayout odtc = app.Connect("10.211.0.2");
+                UcLayout scila = app.Connect("10.211.0.3");
+                using (var odtcForm = new FormSilaConfiguration(odtc.DeviceControl))
+                using (var scilaForm = new FormSilaConfiguration(scila.DeviceControl))
+                {
+                    odtcForm.Show();
+                    scilaForm.Show();
+                    var odtcPage = odtcForm.Controls.OfType<UcOdtcConfiguration>().Single();
+                    var scilaPage = scilaForm.Controls.OfType<UcScilaConfiguration>().Single();
+                    ProgramTests.Field<ComboBox>(odtcPage, "_logLevel").SelectedItem = "WARN";
+                    ProgramTests.Field<RadioButton>(scilaPage, "radioButtonWorkstationModeEnabled").Checked = true;
+                    int boxes = ProgramTests.CloseMessageBoxes(() =>
+                    {
+                        odtcPage.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+                        ProgramTests.Field<Button>(scilaPage, "btSetWorkstationMode").PerformClick();
+                    });
+
+                    Assert.Equal(0, boxes);
+                    Assert.Equal(SeltaNia.Odtc.LogLevel.WARN, ((Odtc)odtc.SiLADevice).GetConfiguration(null, null).ResponseData.LogLevel);
+                    Assert.True(((SeltaNia.Scila.Scila)scila.SiLADevice).GetParameters().ResponseData.WorkstationMode);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheFirmwareUpdaterUpdatesTheDevice()
+        {
+            string package = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N") + ".bin");
+            System.IO.File.WriteAllBytes(package, ServiceTests.Zip("Version.txt", "2312.02001"));
+            using (var app = new MainWindow())
+            {
+                app.Connect("10.211.0.2");
+                var captions = new System.Collections.Generic.List<string>();
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_completePath") == null)
+                        {
+                            // as the file dialog and the package's Version.txt set them
+                            typeof(FormUpdater).GetField("_completePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, package);
+                            ProgramTests.Field<Label>(updater, "labelNewBuild").Text = "2312.02001";
+                            Button update = ProgramTests.Field<Button>(updater, "btCompleteUpdate");
+                            update.Enabled = true;
+                            updater.BeginInvoke((MethodInvoker)update.PerformClick);
+                        }
+                        else if (open.GetType().Name == "MessageBoxForm")
+                        {
+                            captions.Add(open.Text);
+                            open.DialogResult = DialogResult.Yes;
+                        }
+                    }
+                };
+                timer.Start();
+                app.Call("ToolStripMenuItemFirmware_Click");
+                timer.Dispose();
+
+                Assert.Equal(2, captions.Count(c => c == "ODTC_0D0002 Firmware Updater"));
+                Assert.Empty(app.Tabs.TabPages);
+                PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
+                Assert.StartsWith("BUILD:2312.02001,", identification.DeviceFirmwareVersion);
+            }
+        }
+
+        /// <summary>True when a zip file is written to its end.</summary>
+        private static bool Readable(string zip)
+        {
+            try
+            {
+                using (System.IO.Compression.ZipFile.OpenRead(zip)) return true;
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is System.IO.InvalidDataException)
+            {
+                return false;
+            }
+        }
+
+        [Fact]
         public void LogFilesAreDownloadedAndZipped()
         {
             string target = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "logs-" + Guid.NewGuid().ToString("N"));
@@ -211,9 +294,8 @@ namespace Tests
                 ProgramTests.Field<Button>(logs, "btDownload").Enabled = true;
                 ProgramTests.Field<CheckBox>(logs, "checkBoxZip").Checked = true;
                 ProgramTests.Field<Button>(logs, "btDownload").PerformClick();
-                MainWindow.Wait(() => System.IO.File.Exists(System.IO.Path.Combine(target, "SiLA.zip")), 20000);
+                MainWindow.Wait(() => new[] { "SiLA.zip", "Scila.zip" }.All(name => Readable(System.IO.Path.Combine(target, name))), 20000);
 
-                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(target, "Scila.zip")));
                 using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(target, "SiLA.zip")))
                 {
                     Assert.Contains(zip.Entries, e => e.Name.StartsWith("Trace_#"));

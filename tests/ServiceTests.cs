@@ -56,7 +56,7 @@ namespace Tests
             Assert.InRange(status.CurrentTime.ToUniversalTime(), time.ToUniversalTime(), time.ToUniversalTime().AddMinutes(1));
         }
 
-        private static byte[] Zip(string name, string content)
+        internal static byte[] Zip(string name, string content)
         {
             var stream = new MemoryStream();
             using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
