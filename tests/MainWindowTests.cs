@@ -268,6 +268,51 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void FixSerialNumberWritesThroughTheLowLevelChannel()
+        {
+            using (var app = new MainWindow())
+            {
+                app.Connect("10.211.0.2");
+                string report = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (open is FormServiceFixSerial fix && fix.Controls.OfType<FlowLayoutPanel>().Single().Controls[1] is Button write && write.Enabled)
+                        {
+                            TextBox answer = fix.Controls.OfType<TextBox>().Single();
+                            if (answer.Text.Length > 0)
+                            {
+                                report = answer.Text;
+                                fix.DialogResult = DialogResult.Cancel;
+                            }
+                            else if (!Application.OpenForms.OfType<FormRequestMessageBox>().Any())
+                            {
+                                fix.Controls.OfType<NumericUpDown>().Single().Value = 4711;
+                                fix.BeginInvoke((MethodInvoker)write.PerformClick);
+                            }
+                        }
+                        else if (open is FormRequestMessageBox key && key.Visible)
+                        {
+                            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
+                            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }
+                    }
+                };
+                timer.Start();
+                app.Call("ToolStripMenuItemFixSerialnumber_Click");
+                timer.Dispose();
+
+                Assert.Contains("ResponseEvent", report);
+                Assert.EndsWith("low-level API disabled.", report);
+                Assert.Empty(app.Tabs.TabPages);
+                PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
+                Assert.StartsWith("SerialNo ODTC:4711,", identification.DeviceSerialNumber);
+            }
+        }
+
         /// <summary>True when a zip file is written to its end.</summary>
         private static bool Readable(string zip)
         {

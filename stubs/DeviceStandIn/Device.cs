@@ -85,7 +85,7 @@ namespace DeviceStandIn
         public int DeviceClass { get; }
         public byte[] Mac { get; }
         public string Name { get; }
-        public int SerialNo { get; }
+        public int SerialNo { get; set; }
         public abstract string Contract { get; }
         public string Firmware { get; set; }
         public abstract IEnumerable<Op> DeviceOps { get; }

@@ -205,6 +205,10 @@ namespace DeviceStandIn
                 case 0x0064: // firmware info
                     output = Encoding.ASCII.GetBytes(_device.Firmware);
                     break;
+                case 0x00D4: // set serial number
+                    _device.SerialNo = BitConverter.ToInt32(input, 0);
+                    output = input;
+                    break;
                 default:
                     output = _device.LowLevel(id, input, out returnCode);
                     break;
