@@ -352,30 +352,80 @@ namespace Tests
         public void TheAdvancedPanelExecutesACommand()
         {
             // the advanced mode is behind its password; its panel is created directly here
-            using (var form = new Form())
             using (SeltaNia.Scila.Scila scila = SilaTests.NewScila())
-            using (var advanced = new UcAdvancedControl(scila) { Dock = DockStyle.Fill })
+            {
+                InAdvancedPanel(scila, advanced =>
+                {
+                    ProgramTests.Field<ListView>(advanced, "lVCommands").Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
+                    Application.DoEvents();
+                    string[] shown = null;
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        FormParams viewer = Application.OpenForms.OfType<FormParams>().FirstOrDefault();
+                        if (viewer == null) return;
+                        shown = ProgramTests.Field<DataGridView>(viewer, "_grid").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                        viewer.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
+                    MainWindow.Wait(() => shown != null, 10000);
+                    timer.Dispose();
+
+                    Assert.Equal(new[] { "CurrentTemperature", "TargetTemperature", "TemperatureControl" }, shown);
+                });
+            }
+        }
+
+        [Fact]
+        public void TheAdvancedPanelRunsABatchFromAPreset()
+        {
+            string name = "temperature-" + Guid.NewGuid().ToString("N");
+            using (SeltaNia.Scila.Scila scila = SilaTests.NewScila())
+            {
+                InAdvancedPanel(scila, saving =>
+                {
+                    ProgramTests.Field<ListView>(saving, "lVCommands").Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
+                    ProgramTests.Field<Button>(saving, "btAdd").PerformClick();
+                    ProgramTests.Field<ComboBox>(saving, "comboBoxPresets").Text = name;
+                    ProgramTests.Field<Button>(saving, "btSave").PerformClick();
+                });
+                InAdvancedPanel(scila, advanced =>
+                {
+                    ComboBox presets = ProgramTests.Field<ComboBox>(advanced, "comboBoxPresets");
+                    presets.SelectedItem = ((System.Collections.IList)presets.DataSource).Cast<BatchPreset>().Single(p => p.Name == name);
+                    ProgramTests.Field<Button>(advanced, "btLoad").PerformClick();
+                    bool answered = false;
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        // the batch's own thread shows its closing box
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            box.BeginInvoke((MethodInvoker)(() => { box.DialogResult = DialogResult.OK; answered = true; }));
+                        }
+                    };
+                    timer.Start();
+                    ProgramTests.Field<Button>(advanced, "btRun").PerformClick();
+                    MainWindow.Wait(() => answered && ProgramTests.Field<Button>(advanced, "btRun").Enabled, 15000);
+                    timer.Dispose();
+
+                    Assert.Equal("(Finished) 1 / 1", ProgramTests.Field<Label>(advanced, "labelRuns").Text);
+                    Assert.Equal(new[] { "GetTemperature" }, ProgramTests.Field<ListView>(advanced, "lVBatch").Items.Cast<ListViewItem>().Select(i => i.Text));
+                    ProgramTests.Field<Button>(advanced, "btDelete").PerformClick();
+                    Assert.DoesNotContain(((System.Collections.IList)presets.DataSource).Cast<BatchPreset>(), p => p.Name == name);
+                });
+            }
+        }
+
+        private static void InAdvancedPanel(SiLADevice device, Action<UcAdvancedControl> act)
+        {
+            using (var form = new Form())
+            using (var advanced = new UcAdvancedControl(device) { Dock = DockStyle.Fill })
             {
                 form.Controls.Add(advanced);
                 form.Show();
-                ListView commands = ProgramTests.Field<ListView>(advanced, "lVCommands");
-                commands.Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
-                Application.DoEvents();
-                string[] shown = null;
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    FormParams viewer = Application.OpenForms.OfType<FormParams>().FirstOrDefault();
-                    if (viewer == null) return;
-                    shown = ProgramTests.Field<DataGridView>(viewer, "_grid").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
-                    viewer.DialogResult = DialogResult.OK;
-                };
-                timer.Start();
-                ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
-                MainWindow.Wait(() => shown != null, 10000);
-                timer.Dispose();
-
-                Assert.Equal(new[] { "CurrentTemperature", "TargetTemperature", "TemperatureControl" }, shown);
+                act(advanced);
             }
         }
 
