@@ -268,48 +268,76 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Runs a service dialog from the Device ▸ Service menu: answers the API key prompt and returns the dialog's report.
+        /// </summary>
+        private static string RunServiceDialog<T>(MainWindow app, string handler, Action<T> prepare) where T : Form
+        {
+            string report = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open is T service && service.Controls.OfType<FlowLayoutPanel>().Single().Controls[1] is Button run && run.Enabled)
+                    {
+                        TextBox answer = service.Controls.OfType<TextBox>().Single();
+                        if (answer.Text.Length > 0)
+                        {
+                            report = answer.Text;
+                            service.DialogResult = DialogResult.Cancel;
+                        }
+                        else if (!Application.OpenForms.OfType<FormRequestMessageBox>().Any())
+                        {
+                            prepare(service);
+                            service.BeginInvoke((MethodInvoker)run.PerformClick);
+                        }
+                    }
+                    else if (open is FormRequestMessageBox key && key.Visible)
+                    {
+                        key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
+                        key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+            app.Call(handler);
+            timer.Dispose();
+            return report;
+        }
+
         [Fact]
         public void FixSerialNumberWritesThroughTheLowLevelChannel()
         {
             using (var app = new MainWindow())
             {
                 app.Connect("10.211.0.2");
-                string report = null;
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                    {
-                        if (open is FormServiceFixSerial fix && fix.Controls.OfType<FlowLayoutPanel>().Single().Controls[1] is Button write && write.Enabled)
-                        {
-                            TextBox answer = fix.Controls.OfType<TextBox>().Single();
-                            if (answer.Text.Length > 0)
-                            {
-                                report = answer.Text;
-                                fix.DialogResult = DialogResult.Cancel;
-                            }
-                            else if (!Application.OpenForms.OfType<FormRequestMessageBox>().Any())
-                            {
-                                fix.Controls.OfType<NumericUpDown>().Single().Value = 4711;
-                                fix.BeginInvoke((MethodInvoker)write.PerformClick);
-                            }
-                        }
-                        else if (open is FormRequestMessageBox key && key.Visible)
-                        {
-                            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
-                            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                        }
-                    }
-                };
-                timer.Start();
-                app.Call("ToolStripMenuItemFixSerialnumber_Click");
-                timer.Dispose();
+                string report = RunServiceDialog<FormServiceFixSerial>(app, "ToolStripMenuItemFixSerialnumber_Click",
+                                                                       fix => fix.Controls.OfType<NumericUpDown>().Single().Value = 4711);
 
                 Assert.Contains("ResponseEvent", report);
                 Assert.EndsWith("low-level API disabled.", report);
                 Assert.Empty(app.Tabs.TabPages);
                 PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
                 Assert.StartsWith("SerialNo ODTC:4711,", identification.DeviceSerialNumber);
+            }
+        }
+
+        [Fact]
+        public void FixInitCrcSendsTheSerialNumberThroughTheLowLevelChannel()
+        {
+            using (var app = new MainWindow())
+            {
+                app.Connect("10.211.0.2");
+                PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
+                int number = int.Parse(identification.DeviceSerialNumber.Substring(14, identification.DeviceSerialNumber.IndexOf(',') - 14));
+                string report = RunServiceDialog<FormService>(app, "ToolStripMenuItemFixInitCrc_Click", fix => { });
+
+                Assert.Contains("Command 0x00D2: return code 1, sequence ", report);
+                Assert.Contains("4 bytes: " + BitConverter.ToString(BitConverter.GetBytes(number)), report);
+                Assert.Contains("ResponseEvent", report);
+                Assert.EndsWith("low-level API disabled.", report);
+                Assert.Single(app.Tabs.TabPages);
             }
         }
 
