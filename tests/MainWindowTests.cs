@@ -341,6 +341,49 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void TheFinderSwitchesTheServiceInterface()
+        {
+            // the Service Interface menu is shown in the advanced mode, behind its password; its handlers are called here
+            using (var app = new MainWindow())
+            {
+                app.Call("ToolStripMenuItemDeviceFinder_Click");
+                FormFinder finder = app.Field<FormFinder>("_ff");
+                DataGridView found = ProgramTests.Field<DataGridView>(finder, "finder_ScilaEndpointDataGridView");
+                MainWindow.Wait(() => found.Rows.Cast<DataGridViewRow>().Any(r => r.Cells.Cast<DataGridViewCell>().Any(c => "ODTC_0D0002".Equals(c.Value))), 10000);
+                found.CurrentCell = found.Rows.Cast<DataGridViewRow>().Single(r => r.Cells.Cast<DataGridViewCell>().Any(c => "ODTC_0D0002".Equals(c.Value))).Cells[0];
+                var answers = new System.Collections.Generic.List<string>();
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (open is FormRequestMessageBox key && key.Visible)
+                        {
+                            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
+                            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }
+                        else if (open.GetType().Name == "MessageBoxForm" && open.Visible)
+                        {
+                            answers.Add(open.Text + ": " + open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open));
+                            open.DialogResult = DialogResult.OK;
+                        }
+                    }
+                };
+                timer.Start();
+                foreach (string handler in new[] { "EnableLlApiToolStripMenuItem_Click", "DisableLlAPIToolStripMenuItem_Click" })
+                {
+                    int before = answers.Count;
+                    finder.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(finder, new object[] { null, EventArgs.Empty });
+                    MainWindow.Wait(() => answers.Count > before, 10000);
+                }
+                timer.Dispose();
+                finder.Close();
+
+                Assert.Equal(new[] { "ODTC_0D0002: Low-level API enabled.", "ODTC_0D0002: Low-level API disabled." }, answers);
+            }
+        }
+
         /// <summary>True when a zip file is written to its end.</summary>
         private static bool Readable(string zip)
         {
