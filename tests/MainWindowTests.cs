@@ -268,6 +268,79 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ThePowerUserUpdaterWritesFirmwareAndSetup()
+        {
+            // Device ▸ Advanced ▸ Firmware is shown in the advanced mode, behind its password; its handler is called here
+            string firmware = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N") + ".srec");
+            System.IO.File.WriteAllText(firmware, "S00600004844521B");
+            using (var app = new MainWindow())
+            {
+                app.Connect("10.211.0.2");
+                string status = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_firmwarePath") == null)
+                        {
+                            // as the file dialogs set them
+                            foreach (string path in new[] { "_firmwarePath", "_firmwareSetupPath" })
+                                typeof(FormUpdater).GetField(path, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, firmware);
+                            ProgramTests.Field<CheckBox>(updater, "cbFirmware").Checked = true;
+                            ProgramTests.Field<CheckBox>(updater, "cbFirmwareSetup").Checked = true;
+                            updater.BeginInvoke((MethodInvoker)ProgramTests.Field<Button>(updater, "btUpdateSelected").PerformClick);
+                        }
+                        else if (open is FormUpdater done && (status != null || ProgramTests.Field<ToolStripLabel>(done, "labelStatus").Text == "Finished."))
+                        {
+                            status = status ?? "Finished.";
+                            done.DialogResult = DialogResult.Cancel;
+                        }
+                        else if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm")
+                        {
+                            status = MessageText(open);
+                            open.DialogResult = DialogResult.OK;
+                        }
+                    }
+                };
+                timer.Start();
+                app.Call("ToolStripMenuItemAdvancedFirmware_Click");
+                timer.Dispose();
+
+                Assert.Equal("Finished.", status);
+                System.Threading.Thread.Sleep(1000);
+                MainWindow.Wait(() => Answers("10.211.0.2"), 15000); // after its restart
+            }
+        }
+
+        private static bool Answers(string ip)
+        {
+            try
+            {
+                return PMS.GetStatus(IPAddress.Parse(ip), 8080, 1000) != null;
+            }
+            catch (ConnectException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>The text of a message box that MessageBox.Show opened.</summary>
+        private static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+        }
+
+        /// <summary>Answers the API key prompt when it is open.</summary>
+        private static bool AnswerApiKey(Form open)
+        {
+            if (!(open is FormRequestMessageBox key) || !key.Visible) return false;
+            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
+            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            return true;
+        }
+
         /// <summary>
         /// Runs a service dialog from the Device ▸ Service menu: answers the API key prompt and returns the dialog's report.
         /// </summary>
@@ -293,11 +366,7 @@ namespace Tests
                             service.BeginInvoke((MethodInvoker)run.PerformClick);
                         }
                     }
-                    else if (open is FormRequestMessageBox key && key.Visible)
-                    {
-                        key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
-                        key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                    }
+                    else AnswerApiKey(open);
                 }
             };
             timer.Start();
@@ -358,14 +427,9 @@ namespace Tests
                 {
                     foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
                     {
-                        if (open is FormRequestMessageBox key && key.Visible)
+                        if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm" && open.Visible)
                         {
-                            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
-                            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                        }
-                        else if (open.GetType().Name == "MessageBoxForm" && open.Visible)
-                        {
-                            answers.Add(open.Text + ": " + open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open));
+                            answers.Add(open.Text + ": " + MessageText(open));
                             open.DialogResult = DialogResult.OK;
                         }
                     }
