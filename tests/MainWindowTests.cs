@@ -91,6 +91,7 @@ namespace Tests
                 Assert.IsType<UcOdtcControl>(odtc.DeviceControl);
                 Assert.Equal(new[] { "SCILA_5C0003", "ODTC_0D0002" }, app.Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
                 Assert.Equal(new Uri("http://10.211.0.2:8080/"), odtc.SiLADevice.DeviceEndpointUri);
+                Assert.False(app.Field<MenuStrip>("menuStrip1").Bounds.IntersectsWith(app.Field<ToolStrip>("toolStripConnection").Bounds));
             }
         }
 

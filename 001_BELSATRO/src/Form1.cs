@@ -273,6 +273,9 @@ namespace BELSATRO
 			toolStripContainer.TopToolStripPanel.ResumeLayout(false);
 			// room for the rows of the menu and the tool strips also where the panel does not size itself (Mono)
 			toolStripContainer.TopToolStripPanel.MinimumSize = new Size(0, menuStrip1.Height + toolStripConnection.Height);
+			// Mono's panel fills its rows in tab order, not by location: the menu row first
+			toolStripConnection.TabIndex = menuStrip1.TabIndex + 1;
+			toolStripMandatory.TabIndex = menuStrip1.TabIndex + 2;
 			toolStripContainer.TopToolStripPanel.PerformLayout();
 			toolStripContainer.ResumeLayout(false);
 			toolStripContainer.PerformLayout();
