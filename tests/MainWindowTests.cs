@@ -96,6 +96,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ALockedDeviceIsConnectedWithTheLockIdAskedFor()
+        {
+            using (var app = new MainWindow())
+            {
+                SiLADevice first = app.Connect("10.211.0.3").SiLADevice;
+                first.LockId = "bench-9";
+                first.LockDevice();
+                app.Tabs.SelectedTab.Dispose();
+                int asked = 0;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => asked += AnswerApiKey(f, "bench-9") ? 1 : 0);
+                timer.Start();
+                UcLayout layout = app.Connect("10.211.0.3");
+                timer.Dispose();
+                layout.SiLADevice.UnlockDevice();
+
+                Assert.Equal(1, asked);
+                Assert.Equal("bench-9", layout.SiLADevice.LockId);
+            }
+        }
+
+        [Fact]
         public void TheMandatoryToolbarDrivesTheDevice()
         {
             using (var app = new MainWindow())
@@ -333,12 +355,12 @@ namespace Tests
             return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
         }
 
-        /// <summary>Answers the API key prompt when it is open.</summary>
-        private static bool AnswerApiKey(Form open)
+        /// <summary>Answers the request (the API key by default) when it is open.</summary>
+        private static bool AnswerApiKey(Form open, string answer = StandIns.ApiKey)
         {
-            if (!(open is FormRequestMessageBox key) || !key.Visible) return false;
-            key.Controls.OfType<TextBox>().Single().Text = StandIns.ApiKey;
-            key.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            if (!(open is FormRequestMessageBox request) || !request.Visible) return false;
+            request.Controls.OfType<TextBox>().Single().Text = answer;
+            request.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
             return true;
         }
 
