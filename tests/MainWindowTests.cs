@@ -203,7 +203,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DeviceInfosAndNetworkSettingsReadTheDevice()
+        public void DeviceInfosAndNetworkSettingsReadAndSetTheDevice()
         {
             using (var app = new MainWindow())
             {
@@ -213,10 +213,17 @@ namespace Tests
                 {
                     object view = ProgramTests.Field<UcDeviceIdentificationView>(infos, "ucDeviceIdentificationView1");
                     var identification = (ListView)typeof(UcPropertyView).GetField("_list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    UcNetworkXml fields = ProgramTests.Field<UcNetworkXml>(network, "ucNetworkXml1");
+                    network.GetType().GetMethod("BtGetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+                    string read = fields.GetNetworkXml();
+                    fields.Controls.OfType<TextBox>().Last().Text = "10.211.0.53";
+                    network.GetType().GetMethod("BtSetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+                    fields.SetNetworkXml(read);
                     network.GetType().GetMethod("BtGetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
 
                     Assert.Contains(identification.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "SCILA_5C0003");
-                    Assert.Contains("<IPAddress>10.211.0.3</IPAddress>", ProgramTests.Field<UcNetworkXml>(network, "ucNetworkXml1").GetNetworkXml());
+                    Assert.Contains("<IPAddress>10.211.0.3</IPAddress>", read);
+                    Assert.Contains("<DNS2>10.211.0.53</DNS2>", fields.GetNetworkXml());
                 }
             }
         }
