@@ -84,12 +84,16 @@ namespace Tests
         {
             using (var app = new MainWindow())
             {
+                ComboBox found = app.Field<ToolStripComboBox>("toolStripComboxDevice").ComboBox;
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(found, new object[] { EventArgs.Empty });
+                MainWindow.Wait(() => found.Items.Count == 2, 10000);
                 UcLayout scila = app.Connect("10.211.0.3");
                 UcLayout odtc = app.Connect("10.211.0.2");
 
                 Assert.IsType<UcScilaControl>(scila.DeviceControl);
                 Assert.IsType<UcOdtcControl>(odtc.DeviceControl);
                 Assert.Equal(new[] { "SCILA_5C0003", "ODTC_0D0002" }, app.Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                Assert.Equal(new[] { "10.211.0.2", "10.211.0.3" }, found.Items.Cast<SeltaNia.DeviceFinder.FinderResult>().Select(d => d.IPv4Address.ToString()).OrderBy(a => a));
                 Assert.Equal(new Uri("http://10.211.0.2:8080/"), odtc.SiLADevice.DeviceEndpointUri);
                 Assert.False(app.Field<MenuStrip>("menuStrip1").Bounds.IntersectsWith(app.Field<ToolStrip>("toolStripConnection").Bounds));
             }

@@ -639,7 +639,8 @@ namespace BELSATRO
 			this.toolStripComboxDevice.Size = new System.Drawing.Size(121, 25);
 			this.toolStripComboxDevice.ToolTipText = "Quick Connect";
 			this.toolStripComboxDevice.KeyDown += new KeyEventHandler(this.ToolStripComboxDevice_KeyDown);
-			this.toolStripComboxDevice.Click += new EventHandler(this.ToolStripComboxDevice_Click);
+			// the hosted combo box's click, which the host passes on only on Windows
+			this.toolStripComboxDevice.ComboBox.Click += new EventHandler(this.ToolStripComboxDevice_Click);
 			// 
 			// toolStripSplitButtonConnectDisconnect
 			// 
