@@ -421,6 +421,7 @@ namespace Tests
                 Assert.Contains("ResponseEvent", report);
                 Assert.EndsWith("low-level API disabled.", report);
                 Assert.Empty(app.Tabs.TabPages);
+                Assert.False(app.Field<ToolStripMenuItem>("toolStripMenuItemDevice").Enabled);
                 PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
                 Assert.StartsWith("SerialNo ODTC:4711,", identification.DeviceSerialNumber);
             }

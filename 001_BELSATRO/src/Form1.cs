@@ -246,7 +246,8 @@ namespace BELSATRO
 			};
 			_trueTabControl1.ControlRemoved += (o, e) =>
 			{
-				if (_trueTabControl1.TabPages.Count == 1)
+				// the last tab: Windows still lists the removed page here, Mono does not
+				if (_trueTabControl1.TabPages.Cast<TabPage>().All(t => t == e.Control))
 				{
 					toolStripMenuItemDevice.Enabled = false;
 					toolStripMandatory.Enabled = false;
