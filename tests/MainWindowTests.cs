@@ -445,17 +445,41 @@ namespace Tests
             }
         }
 
+        /// <summary>Opens Tools ▸ Device Finder and selects the device's row once it is found.</summary>
+        private static FormFinder OpenFinder(MainWindow app, string device)
+        {
+            app.Call("ToolStripMenuItemDeviceFinder_Click");
+            FormFinder finder = app.Field<FormFinder>("_ff");
+            DataGridView found = ProgramTests.Field<DataGridView>(finder, "finder_ScilaEndpointDataGridView");
+            Func<DataGridViewRow> row = () => found.Rows.Cast<DataGridViewRow>().SingleOrDefault(r => r.Cells.Cast<DataGridViewCell>().Any(c => device.Equals(c.Value)));
+            MainWindow.Wait(() => row() != null, 10000);
+            found.CurrentCell = row().Cells[0];
+            return finder;
+        }
+
+        [Fact]
+        public void ADoubleClickInTheFinderConnects()
+        {
+            using (var app = new MainWindow())
+            {
+                FormFinder finder = OpenFinder(app, "ODTC_0D0002");
+                DataGridView found = ProgramTests.Field<DataGridView>(finder, "finder_ScilaEndpointDataGridView");
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                                    .Invoke(found, new object[] { new DataGridViewCellEventArgs(0, found.CurrentCell.RowIndex) });
+                finder.Close();
+
+                Assert.Equal("ODTC_0D0002", app.Tabs.SelectedTab.Text);
+                Assert.IsType<UcOdtcControl>(((UcLayout)app.Tabs.SelectedTab.Controls[0]).DeviceControl);
+            }
+        }
+
         [Fact]
         public void TheFinderSwitchesTheServiceInterface()
         {
             // the Service Interface menu is shown in the advanced mode, behind its password; its handlers are called here
             using (var app = new MainWindow())
             {
-                app.Call("ToolStripMenuItemDeviceFinder_Click");
-                FormFinder finder = app.Field<FormFinder>("_ff");
-                DataGridView found = ProgramTests.Field<DataGridView>(finder, "finder_ScilaEndpointDataGridView");
-                MainWindow.Wait(() => found.Rows.Cast<DataGridViewRow>().Any(r => r.Cells.Cast<DataGridViewCell>().Any(c => "ODTC_0D0002".Equals(c.Value))), 10000);
-                found.CurrentCell = found.Rows.Cast<DataGridViewRow>().Single(r => r.Cells.Cast<DataGridViewCell>().Any(c => "ODTC_0D0002".Equals(c.Value))).Cells[0];
+                FormFinder finder = OpenFinder(app, "ODTC_0D0002");
                 var answers = new System.Collections.Generic.List<string>();
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) =>

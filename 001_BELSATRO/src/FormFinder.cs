@@ -672,7 +672,8 @@ namespace BELSATRO
             this.finder_ScilaEndpointDataGridView.Name = "finder_ScilaEndpointDataGridView";
             this.finder_ScilaEndpointDataGridView.Size = new Size(710, 232);
             this.finder_ScilaEndpointDataGridView.TabIndex = 3;
-            this.finder_ScilaEndpointDataGridView.CellContentDoubleClick += new DataGridViewCellEventHandler(this.Finder_ScilaEndpointDataGridView_CellContentDoubleClick);
+            // a double-click on a cell, which Mono raises where it raises no CellContentDoubleClick
+            this.finder_ScilaEndpointDataGridView.CellDoubleClick += new DataGridViewCellEventHandler(this.Finder_ScilaEndpointDataGridView_CellContentDoubleClick);
             // 
             // nameDataGridViewTextBoxColumn
             // 
