@@ -185,6 +185,48 @@ namespace Tests
             }
         }
 
+        /// <summary>Runs a step that opens a file dialog, and chooses the file in it.</summary>
+        private static void ChooseFile(string file, Action step)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible).ToList())
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                }
+            };
+            timer.Start();
+            step();
+            timer.Dispose();
+        }
+
+        [Fact]
+        public void TheMethodManagerImportsExportsAndDeletesMethods()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "methods-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string imported = System.IO.Path.Combine(folder, "import.xml"), exported = System.IO.Path.Combine(folder, "export.xml");
+            System.IO.File.WriteAllText(imported, SilaTests.ShortMethods().GetXml(System.Xml.Formatting.Indented));
+            using (var app = new MainWindow())
+            {
+                var panel = (UcOdtcControl)app.Connect("10.211.0.2").DeviceControl;
+                ListBox methods = ProgramTests.Field<ListBox>(panel, "_methods");
+                Control manager = panel.Controls.OfType<GroupBox>().Single(g => g.Text == "Method Manager");
+                Func<string, Button> button = text => manager.Controls.OfType<Button>().Single(b => b.Text == text);
+                ChooseFile(imported, button("Import...").PerformClick);
+                MainWindow.Wait(() => methods.Items.Contains("Short"), 10000);
+                ChooseFile(exported, button("Export...").PerformClick);
+                MainWindow.Wait(() => System.IO.File.Exists(exported), 10000);
+                methods.SelectedItem = "Short";
+                button("Delete Selected").PerformClick();
+                MainWindow.Wait(() => !methods.Items.Contains("Short"), 10000);
+
+                Assert.Contains("Short", MethodSet.Deserialize(System.IO.File.ReadAllText(exported)).Methods.Select(m => m.MethodName));
+            }
+        }
+
         [Fact]
         public void TheScilaPanelControlsTheTemperature()
         {
