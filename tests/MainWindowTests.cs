@@ -67,9 +67,25 @@ namespace Tests
             return (UcLayout)Tabs.SelectedTab.Controls[0];
         }
 
+        /// <summary>
+        /// Closes a device tab once the events of the panel's last commands have arrived: Mono's HTTP listener may fail
+        /// on a request that arrives while the program stops its event receiver with the last tab.
+        /// </summary>
+        public void CloseTab(TabPage page)
+        {
+            ((Control)((UcLayout)page.Controls[0]).DeviceControl).Dispose(); // stops the panel's polling
+            var quiet = Stopwatch.StartNew();
+            while (quiet.ElapsedMilliseconds < 500)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            page.Dispose();
+        }
+
         public void Dispose()
         {
-            foreach (TabPage page in Tabs.TabPages.Cast<TabPage>().ToList()) page.Dispose();
+            foreach (TabPage page in Tabs.TabPages.Cast<TabPage>().ToList()) CloseTab(page);
             Form.Close();
             Form.Dispose();
             Field<PMS>("_pms").StopEventReceiver();
@@ -107,7 +123,7 @@ namespace Tests
                 SiLADevice first = app.Connect("10.211.0.3").SiLADevice;
                 first.LockId = "bench-9";
                 first.LockDevice();
-                app.Tabs.SelectedTab.Dispose();
+                app.CloseTab(app.Tabs.SelectedTab);
                 int asked = 0;
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => asked += AnswerApiKey(f, "bench-9") ? 1 : 0);
