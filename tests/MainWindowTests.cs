@@ -41,7 +41,7 @@ namespace Tests
 
         public void Call(string handler)
         {
-            Form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { null, EventArgs.Empty });
+            ProgramTests.Handle(Form, handler);
         }
 
         public static void Wait(Func<bool> done, int timeoutMs)
@@ -125,11 +125,8 @@ namespace Tests
                 first.LockDevice();
                 app.CloseTab(app.Tabs.SelectedTab);
                 int asked = 0;
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => asked += AnswerApiKey(f, "bench-9") ? 1 : 0);
-                timer.Start();
-                UcLayout layout = app.Connect("10.211.0.3");
-                timer.Dispose();
+                UcLayout layout = null;
+                ProgramTests.Answering(f => asked += AnswerApiKey(f, "bench-9") ? 1 : 0, () => layout = app.Connect("10.211.0.3"));
                 layout.SiLADevice.UnlockDevice();
 
                 Assert.Equal(1, asked);
@@ -161,9 +158,9 @@ namespace Tests
                 using (var dialog = new FormLockUnlock(layout.DeviceControl))
                 {
                     ProgramTests.Field<TextBox>(dialog, "tbLockId").Text = "bench-7";
-                    dialog.GetType().GetMethod("BtLock_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                    ProgramTests.Handle(dialog, "BtLock_Click");
                     bool locked = PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).Locked;
-                    dialog.GetType().GetMethod("BtUnlock_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                    ProgramTests.Handle(dialog, "BtUnlock_Click");
 
                     Assert.True(locked);
                     Assert.False(PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).Locked);
@@ -189,11 +186,13 @@ namespace Tests
                 MainWindow.Wait(() => layout.DeviceControl.IsBatchActive, 5000);
 
                 int asked = 0;
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) => Application.OpenForms.OfType<FormRequestExit>().ToList().ForEach(f => { asked++; f.DialogResult = DialogResult.Cancel; });
-                timer.Start();
-                bool closed = app.Tabs.CloseTab(app.Tabs.SelectedTab);
-                timer.Dispose();
+                bool closed = true;
+                ProgramTests.Answering(f =>
+                {
+                    if (!(f is FormRequestExit exit)) return;
+                    asked++;
+                    exit.DialogResult = DialogResult.Cancel;
+                }, () => closed = app.Tabs.CloseTab(app.Tabs.SelectedTab));
                 MainWindow.Wait(() => ProgramTests.Field<ProgressBar>(panel, "_progress").Value == 100, 15000);
 
                 Assert.False(closed);
@@ -204,18 +203,12 @@ namespace Tests
         /// <summary>Runs a step that opens a file dialog, and chooses the file in it.</summary>
         private static void ChooseFile(string file, Action step)
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            ProgramTests.Answering(dialog =>
             {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible).ToList())
-                {
-                    dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                }
-            };
-            timer.Start();
-            step();
-            timer.Dispose();
+                if (dialog.GetType().Name != "DialogForm" || !dialog.Visible) return;
+                dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            }, step);
         }
 
         [Fact]
@@ -276,12 +269,12 @@ namespace Tests
                     object view = ProgramTests.Field<UcDeviceIdentificationView>(infos, "ucDeviceIdentificationView1");
                     var identification = (ListView)typeof(UcPropertyView).GetField("_list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
                     UcNetworkXml fields = ProgramTests.Field<UcNetworkXml>(network, "ucNetworkXml1");
-                    network.GetType().GetMethod("BtGetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+                    ProgramTests.Handle(network, "BtGetNetwork_Click");
                     string read = fields.GetNetworkXml();
                     fields.Controls.OfType<TextBox>().Last().Text = "10.211.0.53";
-                    network.GetType().GetMethod("BtSetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+                    ProgramTests.Handle(network, "BtSetNetwork_Click");
                     fields.SetNetworkXml(read);
-                    network.GetType().GetMethod("BtGetNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(network, new object[] { null, EventArgs.Empty });
+                    ProgramTests.Handle(network, "BtGetNetwork_Click");
 
                     Assert.Contains(identification.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "SCILA_5C0003");
                     Assert.Contains("<IPAddress>10.211.0.3</IPAddress>", read);
@@ -328,30 +321,23 @@ namespace Tests
             {
                 app.Connect("10.211.0.2");
                 var captions = new System.Collections.Generic.List<string>();
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                ProgramTests.Answering(open =>
                 {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_completePath") == null)
                     {
-                        if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_completePath") == null)
-                        {
-                            // as the file dialog and the package's Version.txt set them
-                            typeof(FormUpdater).GetField("_completePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, package);
-                            ProgramTests.Field<Label>(updater, "labelNewBuild").Text = "2312.02001";
-                            Button update = ProgramTests.Field<Button>(updater, "btCompleteUpdate");
-                            update.Enabled = true;
-                            updater.BeginInvoke((MethodInvoker)update.PerformClick);
-                        }
-                        else if (open.GetType().Name == "MessageBoxForm")
-                        {
-                            captions.Add(open.Text);
-                            open.DialogResult = DialogResult.Yes;
-                        }
+                        // as the file dialog and the package's Version.txt set them
+                        typeof(FormUpdater).GetField("_completePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, package);
+                        ProgramTests.Field<Label>(updater, "labelNewBuild").Text = "2312.02001";
+                        Button update = ProgramTests.Field<Button>(updater, "btCompleteUpdate");
+                        update.Enabled = true;
+                        updater.BeginInvoke((MethodInvoker)update.PerformClick);
                     }
-                };
-                timer.Start();
-                app.Call("ToolStripMenuItemFirmware_Click");
-                timer.Dispose();
+                    else if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        captions.Add(open.Text);
+                        open.DialogResult = DialogResult.Yes;
+                    }
+                }, () => app.Call("ToolStripMenuItemFirmware_Click"));
 
                 Assert.Equal(2, captions.Count(c => c == "ODTC_0D0002 Firmware Updater"));
                 Assert.Empty(app.Tabs.TabPages);
@@ -370,35 +356,28 @@ namespace Tests
             {
                 app.Connect("10.211.0.2");
                 string status = null;
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                ProgramTests.Answering(open =>
                 {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_firmwarePath") == null)
                     {
-                        if (open is FormUpdater updater && ProgramTests.Field<string>(updater, "_firmwarePath") == null)
-                        {
-                            // as the file dialogs set them
-                            foreach (string path in new[] { "_firmwarePath", "_firmwareSetupPath" })
-                                typeof(FormUpdater).GetField(path, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, firmware);
-                            ProgramTests.Field<CheckBox>(updater, "cbFirmware").Checked = true;
-                            ProgramTests.Field<CheckBox>(updater, "cbFirmwareSetup").Checked = true;
-                            updater.BeginInvoke((MethodInvoker)ProgramTests.Field<Button>(updater, "btUpdateSelected").PerformClick);
-                        }
-                        else if (open is FormUpdater done && (status != null || ProgramTests.Field<ToolStripLabel>(done, "labelStatus").Text == "Finished."))
-                        {
-                            status = status ?? "Finished.";
-                            done.DialogResult = DialogResult.Cancel;
-                        }
-                        else if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm")
-                        {
-                            status = MessageText(open);
-                            open.DialogResult = DialogResult.OK;
-                        }
+                        // as the file dialogs set them
+                        foreach (string path in new[] { "_firmwarePath", "_firmwareSetupPath" })
+                            typeof(FormUpdater).GetField(path, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, firmware);
+                        ProgramTests.Field<CheckBox>(updater, "cbFirmware").Checked = true;
+                        ProgramTests.Field<CheckBox>(updater, "cbFirmwareSetup").Checked = true;
+                        updater.BeginInvoke((MethodInvoker)ProgramTests.Field<Button>(updater, "btUpdateSelected").PerformClick);
                     }
-                };
-                timer.Start();
-                app.Call("ToolStripMenuItemAdvancedFirmware_Click");
-                timer.Dispose();
+                    else if (open is FormUpdater done && (status != null || ProgramTests.Field<ToolStripLabel>(done, "labelStatus").Text == "Finished."))
+                    {
+                        status = status ?? "Finished.";
+                        done.DialogResult = DialogResult.Cancel;
+                    }
+                    else if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm")
+                    {
+                        status = MessageText(open);
+                        open.DialogResult = DialogResult.OK;
+                    }
+                }, () => app.Call("ToolStripMenuItemAdvancedFirmware_Click"));
 
                 Assert.Equal("Finished.", status);
                 System.Threading.Thread.Sleep(1000);
@@ -439,31 +418,24 @@ namespace Tests
         private static string RunServiceDialog<T>(MainWindow app, string handler, Action<T> prepare) where T : Form
         {
             string report = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            ProgramTests.Answering(open =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                if (open is T service && service.Controls.OfType<FlowLayoutPanel>().Single().Controls[1] is Button run && run.Enabled)
                 {
-                    if (open is T service && service.Controls.OfType<FlowLayoutPanel>().Single().Controls[1] is Button run && run.Enabled)
+                    TextBox answer = service.Controls.OfType<TextBox>().Single();
+                    if (answer.Text.Length > 0)
                     {
-                        TextBox answer = service.Controls.OfType<TextBox>().Single();
-                        if (answer.Text.Length > 0)
-                        {
-                            report = answer.Text;
-                            service.DialogResult = DialogResult.Cancel;
-                        }
-                        else if (!Application.OpenForms.OfType<FormRequestMessageBox>().Any())
-                        {
-                            prepare(service);
-                            service.BeginInvoke((MethodInvoker)run.PerformClick);
-                        }
+                        report = answer.Text;
+                        service.DialogResult = DialogResult.Cancel;
                     }
-                    else AnswerApiKey(open);
+                    else if (!Application.OpenForms.OfType<FormRequestMessageBox>().Any())
+                    {
+                        prepare(service);
+                        service.BeginInvoke((MethodInvoker)run.PerformClick);
+                    }
                 }
-            };
-            timer.Start();
-            app.Call(handler);
-            timer.Dispose();
+                else AnswerApiKey(open);
+            }, () => app.Call(handler));
             return report;
         }
 
@@ -539,26 +511,22 @@ namespace Tests
             {
                 FormFinder finder = OpenFinder(app, "ODTC_0D0002");
                 var answers = new System.Collections.Generic.List<string>();
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                ProgramTests.Answering(open =>
                 {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm" && open.Visible)
                     {
-                        if (!AnswerApiKey(open) && open.GetType().Name == "MessageBoxForm" && open.Visible)
-                        {
-                            answers.Add(open.Text + ": " + MessageText(open));
-                            open.DialogResult = DialogResult.OK;
-                        }
+                        answers.Add(open.Text + ": " + MessageText(open));
+                        open.DialogResult = DialogResult.OK;
                     }
-                };
-                timer.Start();
-                foreach (string handler in new[] { "EnableLlApiToolStripMenuItem_Click", "DisableLlAPIToolStripMenuItem_Click" })
+                }, () =>
                 {
-                    int before = answers.Count;
-                    finder.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(finder, new object[] { null, EventArgs.Empty });
-                    MainWindow.Wait(() => answers.Count > before, 10000);
-                }
-                timer.Dispose();
+                    foreach (string handler in new[] { "EnableLlApiToolStripMenuItem_Click", "DisableLlAPIToolStripMenuItem_Click" })
+                    {
+                        int before = answers.Count;
+                        ProgramTests.Handle(finder, handler);
+                        MainWindow.Wait(() => answers.Count > before, 10000);
+                    }
+                });
                 finder.Close();
 
                 Assert.Equal(new[] { "ODTC_0D0002: Low-level API enabled.", "ODTC_0D0002: Low-level API disabled." }, answers);
@@ -611,18 +579,16 @@ namespace Tests
                     ProgramTests.Field<ListView>(advanced, "lVCommands").Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
                     Application.DoEvents();
                     string[] shown = null;
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (s, e) =>
+                    ProgramTests.Answering(open =>
                     {
-                        FormParams viewer = Application.OpenForms.OfType<FormParams>().FirstOrDefault();
-                        if (viewer == null) return;
+                        if (!(open is FormParams viewer)) return;
                         shown = ProgramTests.Field<DataGridView>(viewer, "_grid").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
                         viewer.DialogResult = DialogResult.OK;
-                    };
-                    timer.Start();
-                    ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
-                    MainWindow.Wait(() => shown != null, 10000);
-                    timer.Dispose();
+                    }, () =>
+                    {
+                        ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
+                        MainWindow.Wait(() => shown != null, 10000);
+                    });
 
                     Assert.Equal(new[] { "CurrentTemperature", "TargetTemperature", "TemperatureControl" }, shown);
                 });
@@ -648,19 +614,15 @@ namespace Tests
                     presets.SelectedItem = ((System.Collections.IList)presets.DataSource).Cast<BatchPreset>().Single(p => p.Name == name);
                     ProgramTests.Field<Button>(advanced, "btLoad").PerformClick();
                     bool answered = false;
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (s, e) =>
+                    ProgramTests.Answering(box =>
                     {
                         // the batch's own thread shows its closing box
-                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                        {
-                            box.BeginInvoke((MethodInvoker)(() => { box.DialogResult = DialogResult.OK; answered = true; }));
-                        }
-                    };
-                    timer.Start();
-                    ProgramTests.Field<Button>(advanced, "btRun").PerformClick();
-                    MainWindow.Wait(() => answered && ProgramTests.Field<Button>(advanced, "btRun").Enabled, 15000);
-                    timer.Dispose();
+                        if (box.GetType().Name == "MessageBoxForm") box.BeginInvoke((MethodInvoker)(() => { box.DialogResult = DialogResult.OK; answered = true; }));
+                    }, () =>
+                    {
+                        ProgramTests.Field<Button>(advanced, "btRun").PerformClick();
+                        MainWindow.Wait(() => answered && ProgramTests.Field<Button>(advanced, "btRun").Enabled, 15000);
+                    });
 
                     Assert.Equal("(Finished) 1 / 1", ProgramTests.Field<Label>(advanced, "labelRuns").Text);
                     Assert.Equal(new[] { "GetTemperature" }, ProgramTests.Field<ListView>(advanced, "lVBatch").Items.Cast<ListViewItem>().Select(i => i.Text));

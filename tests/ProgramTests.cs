@@ -24,18 +24,19 @@ namespace Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
-        /// <summary>Closes the program's message boxes that a step opens, and counts them.</summary>
-        internal static int CloseMessageBoxes(Action step)
+        /// <summary>Calls an event handler of a form or control as its button or menu item does.</summary>
+        internal static void Handle(object owner, string handler)
         {
-            int closed = 0;
+            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>Runs a step and, every 200 ms while it runs, hands each open form to answer, as its user would answer it.</summary>
+        internal static void Answering(Action<Form> answer, Action step)
+        {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.OfType<FormMessageBox>().ToList())
-                {
-                    box.DialogResult = DialogResult.OK;
-                    closed++;
-                }
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList()) answer(open);
             };
             timer.Start();
             try
@@ -46,6 +47,18 @@ namespace Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>Closes the program's message boxes that a step opens, and counts them.</summary>
+        internal static int CloseMessageBoxes(Action step)
+        {
+            int closed = 0;
+            Answering(open =>
+            {
+                if (!(open is FormMessageBox box)) return;
+                box.DialogResult = DialogResult.OK;
+                closed++;
+            }, step);
             return closed;
         }
 
