@@ -23,6 +23,11 @@ namespace Tests
     {
         public readonly Form1 Form;
 
+        // Mono's NetworkChange drops the watcher that holds two handlers when one of them is removed, and the other
+        // can then not be removed through NetworkChange: the window's handler stays on it when the event receiver's
+        // leaves first (with the last tab), so Dispose takes it off the watcher the window registered with.
+        private readonly object _watcher;
+
         public MainWindow()
         {
             Preferences settings = Preferences.Default;
@@ -31,8 +36,23 @@ namespace Tests
             settings.Save();
             Form = new Form1();
             Form.Show();
-            Wait(() => Field<NetworkInterface>("_theNic") != null, 10000);
+            _watcher = typeof(NetworkChange).GetField("networkChange", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null);
+            try
+            {
+                Wait(() => Field<NetworkInterface>("_theNic") != null, 10000);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
+
+        /// <summary>
+        /// How long a wait on a device's work may take: the first use of a device kind in the process compiles its
+        /// client and makes its messages' serializers, which takes long on a slow machine.
+        /// </summary>
+        public const int FirstUseMs = 60000;
 
         public T Field<T>(string name)
         {
@@ -89,6 +109,8 @@ namespace Tests
             Form.Close();
             Form.Dispose();
             Field<PMS>("_pms").StopEventReceiver();
+            _watcher?.GetType().GetEvent("NetworkAddressChanged").RemoveEventHandler(_watcher,
+                Delegate.CreateDelegate(typeof(NetworkAddressChangedEventHandler), Form, "NetworkChange_NetworkAddressChanged"));
         }
     }
 
@@ -141,11 +163,11 @@ namespace Tests
             {
                 UcLayout layout = app.Connect("10.211.0.3");
                 app.Call("TsbInitialize_Click");
-                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Idle, 10000);
+                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Idle, MainWindow.FirstUseMs);
                 app.Call("TsbReset_Click");
-                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Standby, 10000);
+                MainWindow.Wait(() => PMS.GetStatus(IPAddress.Parse("10.211.0.3"), 8080).State == State.Standby, MainWindow.FirstUseMs);
 
-                MainWindow.Wait(() => ProgramTests.Field<DataGridView>(ProgramTests.Field<object>(layout, "_commandLog"), "dgvResponseEvents").Rows.Count >= 4, 10000);
+                MainWindow.Wait(() => ProgramTests.Field<DataGridView>(ProgramTests.Field<object>(layout, "_commandLog"), "dgvResponseEvents").Rows.Count >= 4, MainWindow.FirstUseMs);
             }
         }
 
@@ -180,10 +202,10 @@ namespace Tests
                 var panel = (UcOdtcControl)layout.DeviceControl;
                 ListBox methods = ProgramTests.Field<ListBox>(panel, "_methods");
                 panel.RefreshStates();
-                MainWindow.Wait(() => methods.Items.Contains("Short"), 10000);
+                MainWindow.Wait(() => methods.Items.Contains("Short"), MainWindow.FirstUseMs);
                 methods.SelectedItem = "Short";
                 panel.GetType().GetMethod("RunMethod", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, null);
-                MainWindow.Wait(() => layout.DeviceControl.IsBatchActive, 5000);
+                MainWindow.Wait(() => layout.DeviceControl.IsBatchActive, MainWindow.FirstUseMs);
 
                 int asked = 0;
                 bool closed = true;
@@ -193,7 +215,7 @@ namespace Tests
                     asked++;
                     exit.DialogResult = DialogResult.Cancel;
                 }, () => closed = app.Tabs.CloseTab(app.Tabs.SelectedTab));
-                MainWindow.Wait(() => ProgramTests.Field<ProgressBar>(panel, "_progress").Value == 100, 15000);
+                MainWindow.Wait(() => ProgramTests.Field<ProgressBar>(panel, "_progress").Value == 100, MainWindow.FirstUseMs);
 
                 Assert.False(closed);
                 Assert.Equal(1, asked);
@@ -225,12 +247,12 @@ namespace Tests
                 Control manager = panel.Controls.OfType<GroupBox>().Single(g => g.Text == "Method Manager");
                 Func<string, Button> button = text => manager.Controls.OfType<Button>().Single(b => b.Text == text);
                 ChooseFile(imported, button("Import...").PerformClick);
-                MainWindow.Wait(() => methods.Items.Contains("Short"), 10000);
+                MainWindow.Wait(() => methods.Items.Contains("Short"), MainWindow.FirstUseMs);
                 ChooseFile(exported, button("Export...").PerformClick);
-                MainWindow.Wait(() => System.IO.File.Exists(exported), 10000);
+                MainWindow.Wait(() => System.IO.File.Exists(exported), MainWindow.FirstUseMs);
                 methods.SelectedItem = "Short";
                 button("Delete Selected").PerformClick();
-                MainWindow.Wait(() => !methods.Items.Contains("Short"), 10000);
+                MainWindow.Wait(() => !methods.Items.Contains("Short"), MainWindow.FirstUseMs);
 
                 Assert.Contains("Short", MethodSet.Deserialize(System.IO.File.ReadAllText(exported)).Methods.Select(m => m.MethodName));
             }
@@ -246,10 +268,10 @@ namespace Tests
                 ProgramTests.Field<NumericUpDown>(panel, "_target").Value = 31.5M;
                 Control group = panel.Controls.OfType<GroupBox>().First();
                 group.Controls.OfType<Button>().Single(b => b.Text == "Start Control").PerformClick();
-                MainWindow.Wait(() => ProgramTests.Field<Label>(panel, "_temperature").Text.Contains("control on"), 10000);
+                MainWindow.Wait(() => ProgramTests.Field<Label>(panel, "_temperature").Text.Contains("control on"), MainWindow.FirstUseMs);
 
                 var read = System.Threading.Tasks.Task.Run(() => ((SeltaNia.Scila.Scila)layout.SiLADevice).GetTemperature());
-                MainWindow.Wait(() => read.IsCompleted, 10000);
+                MainWindow.Wait(() => read.IsCompleted, MainWindow.FirstUseMs);
                 var temperature = read.Result.ResponseData;
                 Assert.Equal(31.5, temperature.TargetTemperature);
                 Assert.True(temperature.TemperatureControl);
@@ -524,7 +546,7 @@ namespace Tests
                     {
                         int before = answers.Count;
                         ProgramTests.Handle(finder, handler);
-                        MainWindow.Wait(() => answers.Count > before, 10000);
+                        MainWindow.Wait(() => answers.Count > before, MainWindow.FirstUseMs);
                     }
                 });
                 finder.Close();
@@ -559,7 +581,7 @@ namespace Tests
                 ProgramTests.Field<Button>(logs, "btDownload").Enabled = true;
                 ProgramTests.Field<CheckBox>(logs, "checkBoxZip").Checked = true;
                 ProgramTests.Field<Button>(logs, "btDownload").PerformClick();
-                MainWindow.Wait(() => new[] { "SiLA.zip", "Scila.zip" }.All(name => Readable(System.IO.Path.Combine(target, name))), 20000);
+                MainWindow.Wait(() => new[] { "SiLA.zip", "Scila.zip" }.All(name => Readable(System.IO.Path.Combine(target, name))), MainWindow.FirstUseMs);
 
                 using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(target, "SiLA.zip")))
                 {
@@ -587,7 +609,7 @@ namespace Tests
                     }, () =>
                     {
                         ProgramTests.Field<Button>(advanced, "btInvokeCommand").PerformClick();
-                        MainWindow.Wait(() => shown != null, 10000);
+                        MainWindow.Wait(() => shown != null, MainWindow.FirstUseMs);
                     });
 
                     Assert.Equal(new[] { "CurrentTemperature", "TargetTemperature", "TemperatureControl" }, shown);
@@ -621,7 +643,7 @@ namespace Tests
                     }, () =>
                     {
                         ProgramTests.Field<Button>(advanced, "btRun").PerformClick();
-                        MainWindow.Wait(() => answered && ProgramTests.Field<Button>(advanced, "btRun").Enabled, 15000);
+                        MainWindow.Wait(() => answered && ProgramTests.Field<Button>(advanced, "btRun").Enabled, MainWindow.FirstUseMs);
                     });
 
                     Assert.Equal("(Finished) 1 / 1", ProgramTests.Field<Label>(advanced, "labelRuns").Text);
