@@ -25,7 +25,8 @@ namespace Tests
 
         // Mono's NetworkChange drops the watcher that holds two handlers when one of them is removed, and the other
         // can then not be removed through NetworkChange: the window's handler stays on it when the event receiver's
-        // leaves first (with the last tab), so Dispose takes it off the watcher the window registered with.
+        // leaves first (with the last tab), so Dispose takes it off the watcher the window registered with. A handler
+        // that does nothing stays there, so that the watcher keeps its socket (Mono closes it under a pending read).
         private readonly object _watcher;
 
         public MainWindow()
@@ -37,6 +38,7 @@ namespace Tests
             Form = new Form1();
             Form.Show();
             _watcher = typeof(NetworkChange).GetField("networkChange", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null);
+            _watcher?.GetType().GetEvent("NetworkAddressChanged").AddEventHandler(_watcher, (NetworkAddressChangedEventHandler)((s, e) => { }));
             try
             {
                 Wait(() => Field<NetworkInterface>("_theNic") != null, 10000);
