@@ -34,6 +34,8 @@ namespace Tests
         {
             // a stand-in ODTC (10.211.0.2) and SCILA (10.211.0.3) behind the veth adapter dm-pc, for the main window
             Run("bash", "\"" + Lab + "\" stop");
+            // the loopback stand-ins (and their FTP servers) of a run whose process ended without disposing this fixture
+            Run("bash", "-c \"pkill -f 'DeviceStandIn.exe --kind [a-z]* --ip 127[.]0[.]0[.][23] ' && sleep 2 || true\"");
             Run("bash", "\"" + Lab + "\" start " + TimeFactor);
             _odtc = Start("odtc", OdtcIp);
             _scila = Start("scila", ScilaIp);
