@@ -97,11 +97,7 @@ namespace Tests
         {
             ((Control)((UcLayout)page.Controls[0]).DeviceControl).Dispose(); // stops the panel's polling
             var quiet = Stopwatch.StartNew();
-            while (quiet.ElapsedMilliseconds < 500)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            Wait(() => quiet.ElapsedMilliseconds >= 500, 1000);
             page.Dispose();
         }
 
