@@ -226,8 +226,16 @@ namespace Tests
             ProgramTests.Answering(dialog =>
             {
                 if (dialog.GetType().Name != "DialogForm" || !dialog.Visible) return;
-                dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                ComboBox name = dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                Button open = dialog.Controls.OfType<Button>().Single(b => b.Text == "Open" || b.Text == "Save");
+                // Mono's dialog opens on its last folder, or on a Desktop that may not exist and refuses any name there: go to the file's folder first
+                if (open.Text == "Open")
+                {
+                    name.Text = System.IO.Path.GetDirectoryName(file);
+                    open.PerformClick();
+                }
+                name.Text = file;
+                open.PerformClick();
             }, step);
         }
 
