@@ -90,6 +90,7 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(target, "Scila", "Device.log")));
             Assert.Equal(files.Length, reports.List.Count(r => r.ItemComplete));
             Assert.All(reports.List, r => Assert.InRange(r.BytesProcessed, 0, r.ItemSize));
+            Directory.Delete(target, true);
 
             Assert.Equal(new[] { "Odtc", "SiLA", "Traces" }, new[] { "Odtc", "Traces", "SiLA" }
                 .Where(p => new OdtcDownloader().GetItems(StandIns.OdtcIp, "/").Any(i => i.IsDirectory && i.Value == p)).OrderBy(p => p));

@@ -262,6 +262,7 @@ namespace Tests
 
                 Assert.Contains("Short", MethodSet.Deserialize(System.IO.File.ReadAllText(exported)).Methods.Select(m => m.MethodName));
             }
+            System.IO.Directory.Delete(folder, true);
         }
 
         [Fact]
@@ -372,6 +373,7 @@ namespace Tests
                 PMS.GetDeviceIdentification(IPAddress.Parse("10.211.0.2"), 8080, null, out var identification, 10000);
                 Assert.StartsWith("BUILD:2312.02001,", identification.DeviceFirmwareVersion);
             }
+            System.IO.File.Delete(package);
         }
 
         [Fact]
@@ -411,6 +413,7 @@ namespace Tests
                 System.Threading.Thread.Sleep(1000);
                 MainWindow.Wait(() => Answers("10.211.0.2"), 15000); // after its restart
             }
+            System.IO.File.Delete(firmware);
         }
 
         private static bool Answers(string ip)
@@ -594,6 +597,7 @@ namespace Tests
                     Assert.Contains(zip.Entries, e => e.Name.StartsWith("Trace_#"));
                 }
             }
+            System.IO.Directory.Delete(target, true);
         }
 
         [Fact]
