@@ -13,10 +13,13 @@ namespace Tests
         public void ResponseEventsArriveAsAckOrNack()
         {
             var received = new BlockingCollection<ReceiverEventArgs>();
+            var second = new BlockingCollection<ReceiverEventArgs>();
             EventHandler<ReceiverEventArgs> handler = (s, e) => received.Add(e);
+            EventHandler<ReceiverEventArgs> secondHandler = (s, e) => second.Add(e);
             var address = new Uri("http://localhost:7079/LLReceiver");
             var host = new ServiceHost(ReceiverService.Instance, address);
             ReceiverService.Instance.OnResponse += handler;
+            ReceiverService.Instance.OnResponse += secondHandler;
             try
             {
                 host.Open();
@@ -27,6 +30,7 @@ namespace Tests
                 Assert.True(received.TryTake(out ReceiverEventArgs ack, 10000));
                 device.ResponseEvent(-1, 43);
                 Assert.True(received.TryTake(out ReceiverEventArgs nack, 10000));
+                Assert.True(second.TryTake(out ReceiverEventArgs _, 10000) && second.TryTake(out ReceiverEventArgs _, 10000), "each handler is called");
                 factory.Close();
 
                 Assert.Equal(ErrorType.ACK, ack.ErrorType);
@@ -38,6 +42,7 @@ namespace Tests
             finally
             {
                 ReceiverService.Instance.OnResponse -= handler;
+                ReceiverService.Instance.OnResponse -= secondHandler;
                 host.Close();
             }
         }

@@ -49,8 +49,11 @@ namespace SeltaNia.LLReceiver
             {
                 args.ErrorType = ErrorType.NACK;
             }
-            // non-blocking
-            OnResponse?.BeginInvoke(this, args, null, null);
+            // non-blocking; a delegate with several targets is not invoked asynchronously as a whole
+            foreach (EventHandler<ReceiverEventArgs> handler in OnResponse?.GetInvocationList() ?? new Delegate[0])
+            {
+                handler.BeginInvoke(this, args, null, null);
+            }
         }
     }
 }
