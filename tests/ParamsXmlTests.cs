@@ -80,6 +80,10 @@ namespace Tests
             Assert.Equal(36.5, read.CurrentTemperature);
             Assert.Equal(37.0, read.TargetTemperature);
             Assert.True(read.TemperatureControl);
+            // a value of a type that is not known is kept as its text
+            Parameter other = AsResponse("<ParameterSet><Parameter name=\"Serial\" parameterType=\"Text\"><Text>5C0003</Text></Parameter></ParameterSet>").ParameterList[0];
+            Assert.Equal(ParameterType.String, other.ParamType);
+            Assert.Equal("5C0003", other.ParamChoice);
         }
 
         [Fact]

@@ -105,10 +105,14 @@ namespace SeltaNia.DeviceLogDownload
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                     var uri = new Uri(item.URL);
-                    string local = Path.Combine(localBase, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/'));
+                    string local = Path.GetFullPath(Path.Combine(localBase, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/')));
                     int done = 0;
                     try
                     {
+                        if (!local.StartsWith(Path.GetFullPath(localBase).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+                        {
+                            throw new IOException("The file's path leads out of the download folder.");
+                        }
                         Directory.CreateDirectory(Path.GetDirectoryName(local));
                         var request = (FtpWebRequest)WebRequest.Create(uri);
                         request.Method = WebRequestMethods.Ftp.DownloadFile;

@@ -94,7 +94,11 @@ namespace SeltaNia.Response
                 XElement value = p.Elements().FirstOrDefault();
                 if (kind < 0)
                 {
-                    kind = value == null ? (int)ParameterType.String : Math.Max(0, Array.IndexOf(WireNames, value.Name.LocalName));
+                    kind = value == null ? -1 : Array.IndexOf(WireNames, value.Name.LocalName);
+                }
+                if (kind < 0)
+                {
+                    kind = (int)ParameterType.String;
                 }
                 list.Add(new Parameter((string)p.Attribute("name"), FromText((ParameterType)kind, value?.Value), (ParameterType)kind));
             }

@@ -71,24 +71,24 @@ namespace SeltaNia
         {
             XElement definitions = wsdl.Root;
             XElement schema = definitions.Element(Wsdl + "types").Element(Xs + "schema");
-            string tns = (string)schema.Attribute("targetNamespace");
+            string tns = Literal((string)schema.Attribute("targetNamespace"));
             XElement portType = definitions.Elements(Wsdl + "portType").First(p => (string)p.Attribute("name") == contractName);
             XElement binding = definitions.Elements(Wsdl + "binding").First(b => LocalName((string)b.Attribute("type")) == contractName);
             var code = new StringBuilder();
             code.AppendLine("namespace " + ns + " {");
             code.AppendLine("using System.ServiceModel; using System.Xml.Serialization;");
             code.AppendLine($"[ServiceContract(Name=\"{contractName}\", Namespace=\"{tns}\")] [XmlSerializerFormat]");
-            code.AppendLine("public interface " + contractName + " {");
+            code.AppendLine("public interface " + Identifier(contractName) + " {");
             var messages = new StringBuilder();
             foreach (XElement op in portType.Elements(Wsdl + "operation"))
             {
-                string name = (string)op.Attribute("name");
+                string name = Identifier((string)op.Attribute("name"));
                 string doc = (string)op.Element(Wsdl + "documentation") ?? "";
                 string action = (string)binding.Elements(Wsdl + "operation").First(o => (string)o.Attribute("name") == name)
                                                .Element(Soap + "operation").Attribute("soapAction");
                 string input = MessageElement(definitions, (string)op.Element(Wsdl + "input").Attribute("message"));
                 string output = MessageElement(definitions, (string)op.Element(Wsdl + "output").Attribute("message"));
-                code.AppendLine($"[OperationContract(Action=\"{action}\", ReplyAction=\"*\")] [XmlSerializerFormat] [System.ComponentModel.Description(@\"{doc.Replace("\"", "\"\"")}\")]");
+                code.AppendLine($"[OperationContract(Action=\"{Literal(action)}\", ReplyAction=\"*\")] [XmlSerializerFormat] [System.ComponentModel.Description(@\"{doc.Replace("\"", "\"\"")}\")]");
                 code.AppendLine($"{name}ResponseMessage {name}({name}RequestMessage request);");
                 messages.Append(Message(schema, tns, input, name + "RequestMessage"));
                 messages.Append(Message(schema, tns, output, name + "ResponseMessage"));
@@ -97,7 +97,7 @@ namespace SeltaNia
             code.Append(messages);
             foreach (XElement type in schema.Elements(Xs + "complexType"))
             {
-                code.AppendLine($"[XmlType(Namespace=\"{tns}\")] public class {(string)type.Attribute("name")} {{");
+                code.AppendLine($"[XmlType(Namespace=\"{tns}\")] public class {Identifier((string)type.Attribute("name"))} {{");
                 int order = 0;
                 foreach (XElement e in Sequence(type)) code.AppendLine($"[XmlElement({Attributes(e, false)}Order={order++})] public {Field(e)};");
                 code.AppendLine("}");
@@ -110,7 +110,7 @@ namespace SeltaNia
         {
             XElement e = schema.Elements(Xs + "element").First(x => (string)x.Attribute("name") == element);
             var code = new StringBuilder();
-            code.AppendLine($"[MessageContract(WrapperName=\"{element}\", WrapperNamespace=\"{tns}\", IsWrapped=true)] public class {className} {{");
+            code.AppendLine($"[MessageContract(WrapperName=\"{Literal(element)}\", WrapperNamespace=\"{tns}\", IsWrapped=true)] public class {className} {{");
             int order = 0;
             foreach (XElement member in Sequence(e.Element(Xs + "complexType")))
             {
@@ -139,10 +139,30 @@ namespace SeltaNia
             string xsdType = (string)element.Attribute("type");
             string type = XsdTypes.TryGetValue(LocalName(xsdType), out string mapped) && !xsdType.StartsWith("tns:", StringComparison.Ordinal)
                               ? mapped
-                              : LocalName(xsdType);
+                              : Identifier(LocalName(xsdType));
             bool valueType = type != "string" && XsdTypes.ContainsValue(type);
             if (valueType && (bool?)element.Attribute("nillable") == true) type = "System.Nullable<" + type + ">";
-            return type + " " + (string)element.Attribute("name");
+            return type + " " + Identifier((string)element.Attribute("name"));
+        }
+
+        /// <summary>
+        /// The text as the content of a C# string literal: quotes, backslashes, control and non-ASCII characters escaped.
+        /// </summary>
+        private static string Literal(string text)
+        {
+            return string.Concat((text ?? "").Select(c => c == '"' || c == '\\' || c < ' ' || c > '~' ? "\\u" + ((int)c).ToString("x4") : c.ToString()));
+        }
+
+        /// <summary>
+        /// The name as a C# identifier; a WSDL name that is none cannot be compiled into the client.
+        /// </summary>
+        private static string Identifier(string name)
+        {
+            if (name == null || !System.Text.RegularExpressions.Regex.IsMatch(name, "^[A-Za-z_][A-Za-z0-9_]*$"))
+            {
+                throw new ConnectException("The WSDL names '" + name + "', which is no identifier.");
+            }
+            return name;
         }
 
         private static string MessageElement(XElement definitions, string qualifiedMessage)

@@ -73,16 +73,24 @@ namespace SeltaNia
             DeviceName = identification.DeviceName;
             Version = identification.DeviceFirmwareVersion;
             SerialNumber = identification.DeviceSerialNumber;
-            GetStatus(null, out Status status);
-            EventReceiverUri = Pms.EventReceiverUri?.ToString();
-            if (status.PMSId == pmsId && !string.IsNullOrEmpty(status.DeviceId) && (customDeviceId == null || customDeviceId == status.DeviceId))
+            try
             {
-                DeviceId = status.DeviceId;
+                GetStatus(null, out Status status);
+                EventReceiverUri = Pms.EventReceiverUri?.ToString();
+                if (status.PMSId == pmsId && !string.IsNullOrEmpty(status.DeviceId) && (customDeviceId == null || customDeviceId == status.DeviceId))
+                {
+                    DeviceId = status.DeviceId;
+                }
+                else
+                {
+                    DeviceId = customDeviceId ?? DeviceName + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                    Reset();
+                }
             }
-            else
+            catch
             {
-                DeviceId = customDeviceId ?? DeviceName + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                Reset();
+                CloseClient();
+                throw;
             }
         }
 
