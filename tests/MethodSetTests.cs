@@ -52,6 +52,9 @@ namespace Tests
 
             // 25->95: 14 s + 30 s; 95->60: 14 s + 30 s; the loop back to step 1 runs both steps twice more (60->95: 7 s + 30 s)
             Assert.Equal(TimeSpan.FromSeconds(44 + 44 + 2 * (37 + 44)), method.ExpectedDuration);
+            // steps without overshoot may leave its slopes at zero
+            string noOvershoot = SampleXml.Replace("<OverShootSlope1>0.1<", "<OverShootSlope1>0<").Replace("<OverShootSlope2>0.1<", "<OverShootSlope2>0<");
+            Assert.Equal(method.ExpectedDuration, MethodSet.Deserialize(noOvershoot).Methods[0].ExpectedDuration);
         }
 
         [Fact]

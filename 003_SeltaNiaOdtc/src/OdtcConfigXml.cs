@@ -25,7 +25,7 @@ namespace SeltaNia.Odtc
                 {
                     AttributeName = "SysDateTime",
                     ParamType = ParameterType.DateTime,
-                    ParamChoice = SysDateTime.Value.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture)
+                    ParamChoice = SysDateTime.Value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture)
                 };
 
                 psl.ParameterList.Add(par);

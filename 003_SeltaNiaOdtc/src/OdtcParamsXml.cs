@@ -87,7 +87,7 @@ namespace SeltaNia.Odtc
                 psl.ParameterList.Add(par);
             }
 
-            if (_methodSet != null)
+            else if (_methodSet != null)
             {
                 var par = new Parameter
                 {

@@ -15,6 +15,9 @@ namespace SeltaNia.Odtc.MethodXML
     [Serializable]
     public class Method : IMethod, IEquatable<Method>
     {
+        // made once: a serializer with a root attribute is not cached by the framework
+        private static readonly XmlSerializer MethodSerializer = new XmlSerializer(typeof(Method), new XmlRootAttribute("Method"));
+
         /// <summary>
         /// Contains a generic extension
         /// </summary>
@@ -321,7 +324,7 @@ namespace SeltaNia.Odtc.MethodXML
         /// <returns>Returns a string of the current Method object.</returns>
         public string GetXml(System.Xml.Formatting formatting = Formatting.Indented)
         {
-            var xmlSerializer = new XmlSerializer(typeof(Method), new XmlRootAttribute("Method"));
+            var xmlSerializer = MethodSerializer;
             var ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             using (var str = new MemoryStream())

@@ -12,6 +12,9 @@ namespace SeltaNia.Odtc.MethodXML
     [XmlRoot("MethodSet")]
     public class MethodSet
     {
+        // made once: a serializer with extra types is not cached by the framework
+        private static readonly XmlSerializer MethodSetSerializer = new XmlSerializer(typeof(MethodSet), new[] { typeof(Choice) });
+
         /// <summary>
         /// Contains all PreMethods. Can be NULL.
         /// </summary>
@@ -61,7 +64,7 @@ namespace SeltaNia.Odtc.MethodXML
             if (methodSet == null)
                 throw new ArgumentNullException(nameof(methodSet));
 
-            var serializer = new XmlSerializer(typeof(MethodSet), new[] { typeof(Choice) });
+            var serializer = MethodSetSerializer;
             try
             {
                 MethodSet result = null;

@@ -9,6 +9,9 @@ namespace SeltaNia.Odtc.MethodXML
     [System.Serializable]
     public class PreMethod : IMethod, IEquatable<PreMethod>
     {
+        // made once: a serializer with a root attribute is not cached by the framework
+        private static readonly XmlSerializer PreMethodSerializer = new XmlSerializer(typeof(PreMethod), new XmlRootAttribute("PreMethod"));
+
         /// <summary>
         /// The name by which the PreMethod will be referenced.<br/>Use format "x.Y" to have ODTC decide based on measured start temperature (unless x=0) (e.g. “5.Y”, “0.Y”, “shortY”)<br/><br/>x = set to 0 to ensure that the temperature will be set even if the measured start temperature is already similar to the set temperature. From the given name, the controller will generate PreMethods and use the one corresponding with the measured start temperature, to save drift time. E.g., for x=”0.Y” the controller will generate three PreMethods, “0.Y”, “5.Y” an “10.Y” (in case the requested temperature is between 5 and 15°C), and execute the one with the temperature closest to the one measured at the start of the experiment. For x=5, the controller will generate three PreMethods, “5.Y”, “10.Y” an “15.Y” (in case the requested temperature is between 10 and 20°C), and execute the one with the temperature closest to the one measured at the start of the experiment. Even if you request 5°C your sample will be cooled to maximal 10°C during the pre-method. The pretemperature options are unchanged if the measured start temperature is outside the range (refer to “Revove PreMethods“ and ”DrawerDetected notification” in the “ODTC System” manual).<br/><br/>Y = Defines the temperature for the PreMethod. A value between 10 and 105°C [°C].<br/>Y may also be “Short” or “Short-“ to use reduced pre-temperature settings (faster heating but more overshoot/undershoot; must not be combined with “0.” prefix).<br/>If the requested temperature is in the range 37-52°C, the temperature of the pre-method is set according to the requested temperature, i.e the pre-method is meant to save drifting time.<br/>If not overwritten by parameter SetPreMethodToLowestValue, if the requested temperature is below 37°C, the pre-method temperature is 37°C, and if the requested temperature is higher than 52°C, the pre-method temperature is 52°C.<br/>To overwrite try 35.Y and 55.Y.
         /// </summary>
@@ -129,7 +132,7 @@ namespace SeltaNia.Odtc.MethodXML
         /// <returns>Returns a string of the current PreMethod object.</returns>
         public string GetXml(System.Xml.Formatting formatting = Formatting.Indented)
         {
-            var xmlSerializer = new XmlSerializer(typeof(PreMethod), new XmlRootAttribute("PreMethod"));
+            var xmlSerializer = PreMethodSerializer;
             var ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             using (var str = new MemoryStream())

@@ -72,8 +72,8 @@ namespace SeltaNia.Odtc.MethodXML
         internal TimeSpan CalcDuration(double preTemp)
         {
             //计算公式简化为：G/K2+ABS(T2-T1)+PID压升+压顶+PID压降
-            double overShoot1Time = OverShootTemperature / OverShootSlope1;
-            double overShoot2Time = OverShootTemperature / OverShootSlope2;
+            double overShoot1Time = OverShootTemperature == 0 ? 0 : OverShootTemperature / OverShootSlope1;
+            double overShoot2Time = OverShootTemperature == 0 ? 0 : OverShootTemperature / OverShootSlope2;
             double blockChangeTime = Math.Abs((BlockTemperature) - (preTemp)) / Slope;
             return TimeSpan.FromSeconds(blockChangeTime + overShoot1Time + OverShootTime + overShoot2Time +
                                         PlateauTime);
@@ -99,6 +99,11 @@ namespace SeltaNia.Odtc.MethodXML
                    LoopNumber == other.LoopNumber &&
                    PIDNumber == other.PIDNumber &&
                    LidTemp == other.LidTemp;
+        }
+
+        public override int GetHashCode()
+        {
+            return Number.GetHashCode() ^ BlockTemperature.GetHashCode() ^ PlateauTime.GetHashCode();
         }
 
         public bool Equals(List<Step> x, List<Step> y)

@@ -613,6 +613,7 @@ namespace SeltaNia.Odtc.Service
 			}
 			catch (AddressAccessDeniedException)
 			{
+				ReceiverService.Instance.OnResponse -= ReceiverService_OnResponse;
 				_serviceHost = null;
 				throw;
 			}
@@ -746,7 +747,7 @@ namespace SeltaNia.Odtc.Service
 						if (ex.InnerException is WebException wex)
 						{
 							errorText = string.Format("Status: {0} Code: {1} {2}",
-								wex.Status, (int)(wex.Response as HttpWebResponse)?.StatusCode, (wex.Response as HttpWebResponse)?.StatusCode);
+								wex.Status, (int?)(wex.Response as HttpWebResponse)?.StatusCode, (wex.Response as HttpWebResponse)?.StatusCode);
 						}
 						else
 						{
@@ -876,7 +877,7 @@ namespace SeltaNia.Odtc.Service
 						if (ex.InnerException is WebException wex)
 						{
 							errorText = string.Format("Status: {0} Code: {1} {2}",
-								wex.Status, (int)(wex.Response as HttpWebResponse)?.StatusCode, (wex.Response as HttpWebResponse)?.StatusCode);
+								wex.Status, (int?)(wex.Response as HttpWebResponse)?.StatusCode, (wex.Response as HttpWebResponse)?.StatusCode);
 						}
 						else
 						{
@@ -1030,6 +1031,8 @@ namespace SeltaNia.Odtc.Service
 						}
 					}
 				}
+
+				throw new ServiceException(ex.Message, ex);
 			}
 			finally
 			{
