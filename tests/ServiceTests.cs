@@ -139,6 +139,16 @@ namespace Tests
                 ServiceException refused = Assert.Throws<ServiceException>(() => scila.Service_Command(0x0064, null));
                 Assert.Equal("The ll service is not enabled.", refused.Message);
             }
+
+            // a device that does not answer: its failures are reported, not taken for answers
+            var unreachable = new Uri("http://127.0.0.1:1/");
+            using (IServiceInterface scila = new ScilaServiceClient(unreachable))
+            using (IServiceInterface odtc = new OdtcServiceClient(unreachable))
+            {
+                Assert.False(scila.Service_DisableLowLevelApi("welnenix", "password", Key(StandIns.ApiKey)).Result);
+                Assert.Throws<ServiceException>(() => scila.Service_Command(0x0064, null));
+                Assert.Throws<ServiceException>(() => odtc.Service_Command(0x0064, null));
+            }
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace SeltaNia.Scila
 				{
 					AttributeName = "SysDateTime",
 					ParamType = ParameterType.ParamTypeDatetime,
-					ParamChoice = SysDateTime.Value.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture)
+					ParamChoice = SysDateTime.Value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture)
 				};
 
 				pSet.ParameterList.Add(param);

@@ -566,7 +566,7 @@ namespace SeltaNia.Scila.Service
                         if (e.InnerException is WebException)
                         {
                             WebException we = e.InnerException as WebException;
-                            message = $"Status: {we.Status} Code: {(int) (we.Response as HttpWebResponse).StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
+                            message = $"Status: {we.Status} Code: {(int?) (we.Response as HttpWebResponse)?.StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
                         }
                         else
                             throw;
@@ -605,7 +605,7 @@ namespace SeltaNia.Scila.Service
                         if (e.InnerException is WebException)
                         {
                             WebException we = e.InnerException as WebException;
-                            message = $"Status: {we.Status} Code: {(int) (we.Response as HttpWebResponse).StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
+                            message = $"Status: {we.Status} Code: {(int?) (we.Response as HttpWebResponse)?.StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
                         }
                         else
                             throw;
@@ -655,7 +655,7 @@ namespace SeltaNia.Scila.Service
                         if (e.InnerException is WebException)
                         {
                             WebException we = e.InnerException as WebException;
-                            message = $"Status: {we.Status} Code: {(int) (we.Response as HttpWebResponse).StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
+                            message = $"Status: {we.Status} Code: {(int?) (we.Response as HttpWebResponse)?.StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
                         }
                         else
                             throw;
@@ -692,7 +692,7 @@ namespace SeltaNia.Scila.Service
                         if (e.InnerException is WebException)
                         {
                             WebException we = e.InnerException as WebException;
-                            message = $"Status: {we.Status} Code: {(int) (we.Response as HttpWebResponse).StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
+                            message = $"Status: {we.Status} Code: {(int?) (we.Response as HttpWebResponse)?.StatusCode} {(we.Response as HttpWebResponse)?.StatusCode}";
                         }
                         else
                             throw;
@@ -816,6 +816,8 @@ namespace SeltaNia.Scila.Service
                         throw new DeviceService.ServiceException("The ll service is not enabled.");
                     }
                 }
+
+                throw new DeviceService.ServiceException(e.Message, e);
             }
             finally
             {
