@@ -126,6 +126,11 @@ namespace Tests
                 UcLayout scila = app.Connect("10.211.0.3");
                 UcLayout odtc = app.Connect("10.211.0.2");
 
+                // a middle click beside the tabs' headers closes none
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                               .Invoke(app.Tabs, new object[] { new MouseEventArgs(MouseButtons.Middle, 1, app.Tabs.Width - 5, app.Tabs.Height - 5, 0) });
+
+                Assert.Equal(2, app.Tabs.TabCount);
                 Assert.IsType<UcScilaControl>(scila.DeviceControl);
                 Assert.IsType<UcOdtcControl>(odtc.DeviceControl);
                 Assert.Equal(new[] { "SCILA_5C0003", "ODTC_0D0002" }, app.Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
@@ -525,10 +530,15 @@ namespace Tests
             {
                 FormFinder finder = OpenFinder(app, "ODTC_0D0002");
                 DataGridView found = ProgramTests.Field<DataGridView>(finder, "finder_ScilaEndpointDataGridView");
+                // a double-click on the column header (Windows raises it with row -1; Mono raises none there)
+                typeof(FormFinder).GetMethod("Finder_ScilaEndpointDataGridView_CellContentDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                                  .Invoke(finder, new object[] { found, new DataGridViewCellEventArgs(0, -1) });
+                int tabsAfterHeader = app.Tabs.TabCount;
                 typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                                     .Invoke(found, new object[] { new DataGridViewCellEventArgs(0, found.CurrentCell.RowIndex) });
                 finder.Close();
 
+                Assert.Equal(0, tabsAfterHeader);
                 Assert.Equal("ODTC_0D0002", app.Tabs.SelectedTab.Text);
                 Assert.IsType<UcOdtcControl>(((UcLayout)app.Tabs.SelectedTab.Controls[0]).DeviceControl);
             }
@@ -631,10 +641,20 @@ namespace Tests
         public void TheAdvancedPanelRunsABatchFromAPreset()
         {
             string name = "temperature-" + Guid.NewGuid().ToString("N");
+            string deviceId = "batch-" + name.Substring(12, 8);
             using (SeltaNia.Scila.Scila scila = SilaTests.NewScila())
             {
                 InAdvancedPanel(scila, saving =>
                 {
+                    // a Reset with the deviceId typed into its parameters
+                    ListViewItem reset = ProgramTests.Field<ListView>(saving, "lVCommands").Items.Cast<ListViewItem>().Single(i => i.Text == "Reset");
+                    reset.Selected = true;
+                    UcParamValue typed = ((CCommand)reset.Tag).UcParamValues.Single(u => u.GetName() == "deviceId");
+                    ProgramTests.Field<CheckBox>(typed, "cbAuto").Checked = false;
+                    ProgramTests.Field<TextBox>(typed, "tbValue").Text = deviceId;
+                    typed.Commit();
+                    ProgramTests.Field<Button>(saving, "btAdd").PerformClick();
+                    reset.Selected = false;
                     ProgramTests.Field<ListView>(saving, "lVCommands").Items.Cast<ListViewItem>().Single(i => i.Text == "GetTemperature").Selected = true;
                     ProgramTests.Field<Button>(saving, "btAdd").PerformClick();
                     ProgramTests.Field<ComboBox>(saving, "comboBoxPresets").Text = name;
@@ -657,7 +677,11 @@ namespace Tests
                     });
 
                     Assert.Equal("(Finished) 1 / 1", ProgramTests.Field<Label>(advanced, "labelRuns").Text);
-                    Assert.Equal(new[] { "GetTemperature" }, ProgramTests.Field<ListView>(advanced, "lVBatch").Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Assert.Equal(new[] { "Reset", "GetTemperature" }, ProgramTests.Field<ListView>(advanced, "lVBatch").Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Assert.Equal(deviceId, PMS.GetStatus(IPAddress.Parse(StandIns.ScilaIp), 8080).DeviceId);
+                    // a preset holds only the batch's own types
+                    Assert.Throws<System.Runtime.Serialization.SerializationException>(
+                        () => new UcAdvancedControl.BatchBinder().BindToType("mscorlib", "System.DelegateSerializationHolder"));
                     ProgramTests.Field<Button>(advanced, "btDelete").PerformClick();
                     Assert.DoesNotContain(((System.Collections.IList)presets.DataSource).Cast<BatchPreset>(), p => p.Name == name);
                 });

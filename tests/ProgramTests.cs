@@ -111,6 +111,17 @@ namespace Tests
                 settings.Network_AdapterId = "";
                 Assert.NotNull(network.PreCheck());
             }
+            settings.Network_AdapterId = "no-such-adapter";
+            using (var preferences = new FormPreferences())
+            {
+                preferences.Show();
+                Answering(open =>
+                {
+                    if (open.GetType().Name == "MessageBoxForm" && open.Visible) open.DialogResult = DialogResult.OK; // OK: to select one
+                }, () => Handle(preferences, "BtOK_Click"));
+
+                Assert.Equal(DialogResult.None, preferences.DialogResult); // stays open for the choice
+            }
             settings.Reload();
         }
 
@@ -149,6 +160,17 @@ namespace Tests
                     Assert.Equal(value == check ? DialogResult.OK : DialogResult.None, request.DialogResult);
                     Assert.Equal(value == check ? 0 : 1, boxes);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheParameterEditorShowsTheStoredParameters()
+        {
+            using (var stored = new FormParams(null, FormParams.Kind.Parameter, "<ParameterSet><Parameter name=\"Position\" parameterType=\"Int32\"><Int32>3</Int32></Parameter></ParameterSet>"))
+            using (var none = new FormParams(null, FormParams.Kind.Parameter, "<ResponseData/>"))
+            {
+                Assert.Equal("Position", Field<DataGridView>(stored, "_grid").Rows[0].Cells[0].Value);
+                Assert.DoesNotContain(Field<DataGridView>(none, "_grid").Rows.Cast<DataGridViewRow>(), r => !r.IsNewRow);
             }
         }
 

@@ -16,6 +16,10 @@ namespace BELSATRO {
 
         public override Encoding Encoding => Encoding.Default;
 
+        public override void Write(char value) {
+            Write(value.ToString());
+        }
+
         public override void Write(string value) {
             if(_control.InvokeRequired) {
                 _control.BeginInvoke((MethodInvoker)delegate() {

@@ -230,7 +230,8 @@ namespace BELSATRO
 				var tabs = tabControl.TabPages;
 				if (e.Button == MouseButtons.Middle)
 				{
-					var tab = tabs.Cast<TabPage>().Where((t, i) => tabControl.GetTabRect(i).Contains(e.Location)).First();
+					var tab = tabs.Cast<TabPage>().Where((t, i) => tabControl.GetTabRect(i).Contains(e.Location)).FirstOrDefault();
+					if (tab == null) return;
 					tab.Dispose();
 					tabs.Remove(tab);
 				}
@@ -773,7 +774,7 @@ namespace BELSATRO
 				IPAddress ip = Dns.GetHostAddresses(wsdl.DnsSafeHost)[0];
 
 				IPEndPoint ipe = null;
-				using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+				using (Socket socket = new Socket(ip.AddressFamily, SocketType.Dgram, ProtocolType.Udp))
 				{
 					IPEndPoint ipendpoint = new IPEndPoint(ip, 0);
 					ipe = QueryRoutingInterface(socket, ipendpoint);
@@ -834,30 +835,32 @@ namespace BELSATRO
 					bool success = false;
 					do
 					{
-						var flrmb = new FormRequestMessageBox("Enter lockId:", "Device " + wsdl.Host + " is locked");
-						flrmb.StartPosition = FormStartPosition.CenterParent;
-						if (flrmb.ShowDialog() == DialogResult.OK)
+						using (var flrmb = new FormRequestMessageBox("Enter lockId:", "Device " + wsdl.Host + " is locked"))
 						{
-							lockId = flrmb.Result;
-							try
+							flrmb.StartPosition = FormStartPosition.CenterParent;
+							if (flrmb.ShowDialog() == DialogResult.OK)
 							{
-								device = DeviceFactory.Create(_pms, wsdl, TimeSpan.FromSeconds(extraTimeout), expectedDeviceId, lockId);
-								device.Disposed += Device_Disposed;
-								success = true;
-								continue;
-							}
-							catch (Exception cex)
-							{
-								if (cex.Message != "Invalid lockId.")
+								lockId = flrmb.Result;
+								try
 								{
-									FormMessageBox.Show(this, GetExceptionMessages(cex), wsdl.Host);
-									return;
+									device = DeviceFactory.Create(_pms, wsdl, TimeSpan.FromSeconds(extraTimeout), expectedDeviceId, lockId);
+									device.Disposed += Device_Disposed;
+									success = true;
+									continue;
+								}
+								catch (Exception cex)
+								{
+									if (cex.Message != "Invalid lockId.")
+									{
+										FormMessageBox.Show(this, GetExceptionMessages(cex), wsdl.Host);
+										return;
+									}
 								}
 							}
-						}
-						else
-						{
-							return; // abort
+							else
+							{
+								return; // abort
+							}
 						}
 					} while (!success);
 				}
@@ -1438,6 +1441,7 @@ namespace BELSATRO
 				catch (CommandException cex)
 				{
 					var str = cex.Message;
+					MessageBox.Show(str);
 				}
 				catch (SiLARequestException reqEx)
 				{
@@ -1447,6 +1451,11 @@ namespace BELSATRO
 				catch (SiLAResponseException respEx)
 				{
 					var err = respEx.ErrorKind;
+					MessageBox.Show(respEx.Message);
+				}
+				finally
+				{
+					BeginInvoke(new MethodInvoker(() => Cursor = Cursors.Default));
 				}
 			});
 		}
@@ -1555,7 +1564,7 @@ namespace BELSATRO
 
 			var ver = device.Version;
 			var versions = device.Version.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-			if (versions != null && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
+			if (versions.Length > 0 && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
 				ver = versions[0].Substring(6, versions[0].Length - 6);
 			using (var f = new FormUpdater(ServiceFactory.Create(device), device.DeviceName, ver, true))
 			{
@@ -1858,7 +1867,7 @@ namespace BELSATRO
 
 			var ver = device.Version;
 			var versions = device.Version.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-			if (versions != null && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
+			if (versions.Length > 0 && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
 				ver = versions[0].Substring(6, versions[0].Length - 6);
 			using (var f = new FormUpdater(ServiceFactory.Create(device), device.DeviceName, ver, false))
 			{
@@ -2021,7 +2030,7 @@ namespace BELSATRO
 
 			var ver = device.Version;
 			var versions = device.Version.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-			if (versions != null && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
+			if (versions.Length > 0 && versions[0].StartsWith("BUILD:", StringComparison.OrdinalIgnoreCase))
 				ver = versions[0].Substring(6, versions[0].Length - 6);
 			using (var f = new FormUpdater(ServiceFactory.Create(device), device.DeviceName, ver, true))
 			{

@@ -65,6 +65,7 @@ namespace BELSATRO
             }
             catch (ConnectException)
             {
+                Dispose();
                 throw;
             }
             catch (CommandException exception)
@@ -83,6 +84,7 @@ namespace BELSATRO
                 return;
             var decodeMenuItem = new ToolStripMenuItem("&Decode...", null, DecodeClicked);
             decodeMenuItem.Enabled = false;
+            _viewer?.Dispose();
             _viewer = new FormTextViewer(_serviceClient.Service_GetConfiguration("<SERVICE_USER>", "<SERVICE_PASSWORD>"),
                 _deviceName + @" Service Information", new[] { decodeMenuItem });
             _viewer.ShowDialog();
@@ -138,7 +140,7 @@ namespace BELSATRO
 			// btService
 			// 
 			this.btService.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.btService.DialogResult = DialogResult.Cancel;
+			this.btService.DialogResult = DialogResult.None;
 			this.btService.Location = new System.Drawing.Point(12, 14);
 			this.btService.Name = "btService";
 			this.btService.Size = new System.Drawing.Size(149, 23);

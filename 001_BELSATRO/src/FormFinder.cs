@@ -160,11 +160,12 @@ namespace BELSATRO
         /// </summary>
         private void Finder_Found(object sender, FinderFoundEventArgs e)
         {
-            List<FinderResult> endPoints = (List<FinderResult>)finder_FinderEndpointBindingSource.DataSource;
-            endPoints.Add(e.FinderResult);
-
             this.Invoke(new MethodInvoker(delegate ()
             {
+                // the list is bound to the grid: it changes on the window's thread only
+                List<FinderResult> endPoints = (List<FinderResult>)finder_FinderEndpointBindingSource.DataSource;
+                endPoints.Add(e.FinderResult);
+
                 // Mark the BindingSource as changed as it is not notifying the data grid view that a change has occurred.
                 finder_FinderEndpointBindingSource.DataSource = null;
                 finder_FinderEndpointBindingSource.DataSource = endPoints;
@@ -347,6 +348,8 @@ namespace BELSATRO
 
         private void Finder_ScilaEndpointDataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0 || _selectedEndpoint == null) return;
+
             this.Cursor = Cursors.WaitCursor;
 
             // Always request a service interface
@@ -416,6 +419,7 @@ namespace BELSATRO
                 ToolStripMenuItem decodeButton = new ToolStripMenuItem("&Decode...", null, DecodeClicked);
                 decodeButton.Enabled = false;    
                 
+                _viewer?.Dispose();
                 _viewer = new FormTextViewer("", "Service Information", new ToolStripMenuItem[] { decodeButton });
                 _viewer.ShowDialog();
                 return;
@@ -430,6 +434,7 @@ namespace BELSATRO
 
                 try
                 {
+                    _viewer?.Dispose();
                     _viewer = new FormTextViewer(client.Service_GetConfiguration("<service-user>", "<service-password>"), _selectedEndpoint.Name + " Service Information", new ToolStripMenuItem[] { decodeButton });
                     _viewer.ShowDialog();
                 }

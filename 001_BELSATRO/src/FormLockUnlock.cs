@@ -93,7 +93,7 @@ namespace BELSATRO {
                 _control.Log(TraceEventType.Error, 1, "UnlockDevice() request: " + ex.Message);
                 _control.LogStatus();
                 if(ex.Message.Contains("Device is not locked")) {
-                    _control.SiLADevice.LockId = tbLockId.Text;
+                    _control.SiLADevice.LockId = null;
                     success = true;
                 }
             } catch(SiLAResponseException ex) {
@@ -121,10 +121,14 @@ namespace BELSATRO {
 
         private void TimerTick(object state) {
             if(IsHandleCreated && !IsDisposed) {
-                Invoke((MethodInvoker)delegate() {
-                    btResult.Visible = false;
-                    lResult.Text = "";
-                });
+                try {
+                    Invoke((MethodInvoker)delegate() {
+                        btResult.Visible = false;
+                        lResult.Text = "";
+                    });
+                } catch(InvalidOperationException) {
+                    // the form was closed meanwhile
+                }
             }
         }
     }

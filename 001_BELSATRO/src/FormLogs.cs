@@ -188,7 +188,7 @@ namespace BELSATRO
                 statusText = " Canceled.";
             }
 
-            this.Invoke(new MethodInvoker(delegate
+            if (!this.IsDisposed) this.Invoke(new MethodInvoker(delegate
             {
                 this.toolStripLabelStatus.Text = statusText;
                 this.toolStripProgressBarTotal.Value = 0;
@@ -419,7 +419,7 @@ namespace BELSATRO
             // start logfile download
             Task.Run(
                     () => { return this._downloader.DownloadFtpItems(lItems.ToArray(), this._tempDir, progress, this._source.Token); })
-                .ContinueWith(this.DownloadFinished, TaskScheduler.Default);
+                .ContinueWith(this.DownloadFinished, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private int ExtractTraceNumber(string traceFile)
@@ -430,6 +430,9 @@ namespace BELSATRO
 
         private void FormLogs_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Stop a running download
+            this._source.Cancel();
+
             // Clean up temp directory
             if (this._tempDir != null && Directory.Exists(this._tempDir))
             {

@@ -585,6 +585,7 @@ namespace BELSATRO
                 return;
             }
 
+            string newBuild = labelNewBuild.Text;
             new Thread(() =>
             {
                 Thread.Sleep(5 * 1000);
@@ -606,7 +607,7 @@ namespace BELSATRO
 
                         var ret = ident.DeviceFirmwareVersion.Substring(ident.DeviceFirmwareVersion.IndexOf(':') + 1, 10);
                         bool success = false;
-                        if (string.Equals(ret, labelNewBuild.Text, StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(ret, newBuild, StringComparison.OrdinalIgnoreCase))
                             success = true;
 
                         if (success)

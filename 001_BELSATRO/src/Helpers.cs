@@ -112,6 +112,41 @@ namespace CSUACSelfElevation
         {
             using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
             {
+                // with UAC the token of a non-elevated administrator is filtered; its linked token holds the group
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6)
+                {
+                    IntPtr information = Marshal.AllocHGlobal(IntPtr.Size);
+                    try
+                    {
+                        if (!NativeMethods.GetTokenInformation(identity.Token, NativeMethods.TokenElevationType, information, 4, out int _))
+                        {
+                            throw new System.ComponentModel.Win32Exception();
+                        }
+                        if (Marshal.ReadInt32(information) == NativeMethods.TokenElevationTypeLimited)
+                        {
+                            if (!NativeMethods.GetTokenInformation(identity.Token, NativeMethods.TokenLinkedToken, information, IntPtr.Size, out int _))
+                            {
+                                throw new System.ComponentModel.Win32Exception();
+                            }
+                            IntPtr linkedToken = Marshal.ReadIntPtr(information);
+                            try
+                            {
+                                using (WindowsIdentity linked = new WindowsIdentity(linkedToken))
+                                {
+                                    return new WindowsPrincipal(linked).IsInRole(WindowsBuiltInRole.Administrator);
+                                }
+                            }
+                            finally
+                            {
+                                NativeMethods.CloseHandle(linkedToken);
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        Marshal.FreeHGlobal(information);
+                    }
+                }
                 return new WindowsPrincipal(identity).IsInRole(WindowsBuiltInRole.Administrator);
             }
         }
@@ -150,12 +185,18 @@ namespace CSUACSelfElevation
     {
         internal const uint BCM_SETSHIELD = 0x160C;
         internal const int TokenElevation = 20;
+        internal const int TokenElevationType = 18;
+        internal const int TokenLinkedToken = 19;
+        internal const int TokenElevationTypeLimited = 3;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         internal static extern IntPtr SendMessage(IntPtr hWnd, uint msg, UIntPtr wParam, IntPtr lParam);
 
         [DllImport("advapi32.dll", SetLastError = true)]
         internal static extern bool GetTokenInformation(IntPtr tokenHandle, int tokenInformationClass, IntPtr tokenInformation, int tokenInformationLength, out int returnLength);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        internal static extern bool CloseHandle(IntPtr handle);
     }
 }
 

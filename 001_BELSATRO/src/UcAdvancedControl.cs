@@ -201,8 +201,23 @@ namespace BELSATRO
                     typeName = typeName.Replace("CommandMetaData", "SeltaNia.CommandMetaData");
                 }
 
-                return Type.GetType($"{typeName}, {assemblyName}");
+                // a preset holds only the program's own types and the lists, pairs and types that hold them
+                var type = Type.GetType($"{typeName}, {assemblyName}");
+                var name = type != null && type.IsGenericType ? type.GetGenericTypeDefinition().FullName : type?.FullName;
+                if (type == null || !(type.Assembly == typeof(BatchPreset).Assembly || type.Assembly == typeof(CommandMetaData).Assembly ||
+                                      PresetFrameworkTypes.Contains(name)))
+                {
+                    throw new SerializationException($"A preset does not hold the type '{typeName}'.");
+                }
+
+                return type;
             }
+
+            private static readonly string[] PresetFrameworkTypes =
+            {
+                "System.Collections.Generic.List`1", "System.Collections.Generic.KeyValuePair`2", "System.Tuple`2",
+                "System.UnitySerializationHolder"
+            };
         }
 
         private void UcAdvancedControl_Disposed(object sender, EventArgs e)
@@ -1118,34 +1133,39 @@ namespace BELSATRO
                             {
                                 if (command.Key.IsAsynchronous)
                                 {
+                                    // sent with the values configured in the batch list: requestId (unless automatic), lockId, then its own
+                                    int? configuredRequestId = cCommand.ParamValues[0].IsAuto ? null : (int?)cCommand.ParamValues[0].GetValue();
+                                    object[] configured = cCommand.ParamValues.Skip(2).Select(x => x.GetValue()).ToArray();
+                                    Action run = () => _device.AsyncCommandEndInvoke(_device.ExecuteBeginInvoke(command.Key.CommandId, configuredRequestId,
+                                                                                                                cCommand.ParamValues[1].Value, configured, null, -1), out _);
                                     switch (command.Key.CommandId.ToUpperInvariant())
                                     {
                                         case "RESET":
-                                            _device.Reset();
+                                            run();
                                             break;
 
                                         case "INITIALIZE":
-                                            _device.Initialize();
+                                            run();
                                             break;
 
                                         case "ABORT":
-                                            _device.Abort();
+                                            run();
                                             break;
 
                                         case "PAUSE":
-                                            _device.Pause();
+                                            run();
                                             break;
 
                                         case "DOCONTINUE":
-                                            _device.DoContinue();
+                                            run();
                                             break;
 
                                         case "LOCKDEVICE":
-                                            _device.LockDevice();
+                                            run();
                                             break;
 
                                         case "UNLOCKDEVICE":
-                                            _device.UnlockDevice();
+                                            run();
                                             break;
                                     }
                                 }
@@ -1157,7 +1177,7 @@ namespace BELSATRO
                                     }
                                     else
                                     {
-                                        _device.GetDeviceIdentification(out var _);
+                                        ((SiLACommand)_device).GetDeviceIdentification(cCommand.ParamValues[1].Value, out var _);
                                     }
                                 }
                             }

@@ -103,6 +103,7 @@ namespace BELSATRO
       if (ea.ReturnValue.ReturnCode != SeltaNia.Api.ReturnCode.CommandExecutedSuccessfully) dgvResponseEvents.Rows[idx].Cells[0].Value = imageList1.Images["warning"];
       dgvResponseEvents.Rows[idx].Cells[0].Tag = (Object[])ea.CommandParameter;
       dgvResponseEvents.Rows[idx].Cells[0].ToolTipText = $"PMS:\t{DateTime.Now}\nDevice:\t{FromUnixTime(ea.ReturnValue.DeviceClass)}";
+      while (dgvResponseEvents.RowCount > Properties.Preferences.Default.Advanced_ListMaxRows) dgvResponseEvents.Rows.RemoveAt(0);
       dgvResponseEvents.FirstDisplayedScrollingRowIndex = dgvResponseEvents.RowCount - 1;
       dgvResponseEvents.ResumeLayout();
     }

@@ -76,7 +76,7 @@ namespace BELSATRO
 						_isBoolean = true;
 						cbBoolean.Visible = true;
 						cbBoolean.Checked = Convert.ToBoolean(paramValue.Value, CultureInfo.InvariantCulture);
-						CbBoolean_CheckedChanged(null, null);
+						if (paramValue.Value != null) CbBoolean_CheckedChanged(null, null);
 						tbValue.Visible = false;
 					}
 				}
@@ -175,7 +175,7 @@ namespace BELSATRO
 
 				tbValue.Text = tbValue.Tag as string;
 				tbValue.Tag = null;
-				tbValue.Enabled = true;
+				tbValue.Enabled = !cbAuto.Checked;
 
 				cbBoolean.Text = cbBoolean.Tag as string;
 				cbBoolean.Tag = null;

@@ -52,7 +52,7 @@ namespace BELSATRO
             Text = (kind == Kind.Parameter ? "Parameters" : "Configuration") + (device == null ? "" : " of " + device.DeviceName);
             Size = new Size(600, 400);
             Columns(false);
-            if (!string.IsNullOrWhiteSpace(xml)) Fill(ResponseData.Parse(xml).ParameterList);
+            if (!string.IsNullOrWhiteSpace(xml)) Fill(ResponseData.Parse(xml).ParameterList ?? new List<Parameter>());
             Controls.Add(_grid);
             Button[] buttons = DialogLayout.Buttons(this, Tuple.Create("OK", DialogResult.OK), Tuple.Create("Cancel", DialogResult.Cancel), Tuple.Create("Read from Device", DialogResult.None));
             buttons[2].AutoSize = true;

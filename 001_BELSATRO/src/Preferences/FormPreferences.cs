@@ -223,7 +223,7 @@ namespace BELSATRO.Preferences
                     MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
-            else DialogResult = DialogResult.Abort;
+            else DialogResult = DialogResult.None;
         }
 
         private void BtCancel_Click(object sender, EventArgs e)

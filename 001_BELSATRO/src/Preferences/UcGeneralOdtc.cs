@@ -24,6 +24,7 @@ namespace BELSATRO.Preferences {
             _settings = settings;
 
             settings.SettingsSaving += new System.Configuration.SettingsSavingEventHandler(Settings_SettingsSaving);
+            Disposed += (s, e) => settings.SettingsSaving -= Settings_SettingsSaving;
 
             this.HandleCreated += UcGeneralOdtc_HandleCreated;
             this.HandleDestroyed += UcGeneralOdtc_HandleDestroyed;
@@ -148,25 +149,31 @@ namespace BELSATRO.Preferences {
             byte[] serializedPassword = null;
             byte[] serializedSalt = null;
 
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager\Restrictions\")) {
-                if (key == null) {
-                    if (SetPassword()) {
-                        btRestrictionsEnable.Enabled = false;
-                        groupBoxRestrictAccess.Enabled = true;
+            try {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SELNOVIK GmbH\ODTC Device Manager\Restrictions\")) {
+                    if (key == null) {
+                        if (SetPassword()) {
+                            btRestrictionsEnable.Enabled = false;
+                            groupBoxRestrictAccess.Enabled = true;
+                        }
+                        return;
                     }
-                    return;
-                }
 
-                serializedPassword = key.GetValue("Password", null) as byte[];
-                if (serializedPassword == null) {
-                    if (SetPassword()) {
-                        btRestrictionsEnable.Enabled = false;
-                        groupBoxRestrictAccess.Enabled = true;
+                    serializedPassword = key.GetValue("Password", null) as byte[];
+                    if (serializedPassword == null) {
+                        if (SetPassword()) {
+                            btRestrictionsEnable.Enabled = false;
+                            groupBoxRestrictAccess.Enabled = true;
+                        }
+                        return;
                     }
-                    return;
-                }
 
-                serializedSalt = key.GetValue("Salt", null) as byte[];
+                    serializedSalt = key.GetValue("Salt", null) as byte[];
+                }
+            }
+            catch (Exception ex) {
+                FormMessageBox.Show(this, ex.Message, this.ParentForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             bool? flag = CheckPassword(serializedPassword, serializedSalt);

@@ -32,9 +32,10 @@ namespace BELSATRO.Preferences
 
             _settings = settings;
             _settings.SettingsSaving += Settings_SettingsSaving;
+            Disposed += (s, e) => _settings.SettingsSaving -= Settings_SettingsSaving;
             Load += UcNetworkPort_Load;
-            Icon windowsIcon = new Icon(SystemIcons.Information, 32, 32);
-            this.pictureBox1.Image = windowsIcon.ToBitmap();
+            using (Icon windowsIcon = new Icon(SystemIcons.Information, 32, 32))
+                this.pictureBox1.Image = windowsIcon.ToBitmap();
             CheckUac();
             Initialize();
         }
@@ -122,7 +123,7 @@ namespace BELSATRO.Preferences
             var processInfo = new ProcessStartInfo("cmd.exe") {UseShellExecute = true, CreateNoWindow = true};
 
             string tempOutputFile = Path.GetTempFileName();
-            processInfo.Arguments = "/C " + batchPath + " > " + tempOutputFile;
+            processInfo.Arguments = "/C \"\"" + batchPath + "\" > \"" + tempOutputFile + "\"\"";
             processInfo.RedirectStandardOutput = false;
             processInfo.UseShellExecute = true;
             processInfo.CreateNoWindow = true;
@@ -134,19 +135,21 @@ namespace BELSATRO.Preferences
 
             try
             {
-                Process process = Process.Start(processInfo);
-                if (process.WaitForExit(5000))
+                using (Process process = Process.Start(processInfo))
                 {
-                    if (process.ExitCode != 0) // ExitCode 0 = OK, 1 = KO
+                    if (process.WaitForExit(5000))
                     {
-                        string netshResult = File.ReadAllText(tempOutputFile).TrimEnd();
-                        FormMessageBox.Show(this, "Batch Processing Error:\n\n" + netshResult, GetParentForm(this).Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        if (process.ExitCode != 0) // ExitCode 0 = OK, 1 = KO
+                        {
+                            string netshResult = File.ReadAllText(tempOutputFile).TrimEnd();
+                            FormMessageBox.Show(this, "Batch Processing Error:\n\n" + netshResult, GetParentForm(this).Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        }
+                        else FormMessageBox.Show(this, "Success", GetParentForm(this).Text, MessageBoxButtons.OK, MessageBoxIcon.None);
                     }
-                    else FormMessageBox.Show(this, "Success", GetParentForm(this).Text, MessageBoxButtons.OK, MessageBoxIcon.None);
-                }
-                else
-                {
-                    process.Kill(); // Kill cmd prompt if timed out (UAC prompt not responding or gets stuck)
+                    else
+                    {
+                        process.Kill(); // Kill cmd prompt if timed out (UAC prompt not responding or gets stuck)
+                    }
                 }
             }
             catch (Exception ex)
