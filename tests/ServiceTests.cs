@@ -145,7 +145,9 @@ namespace Tests
             using (IServiceInterface scila = new ScilaServiceClient(unreachable))
             using (IServiceInterface odtc = new OdtcServiceClient(unreachable))
             {
+                Assert.False(scila.Service_EnableLowLevelApi("welnenix", "password", Key(StandIns.ApiKey)).Result);
                 Assert.False(scila.Service_DisableLowLevelApi("welnenix", "password", Key(StandIns.ApiKey)).Result);
+                Assert.False(odtc.Service_DisableLowLevelApi("<service-user>", "<service-password>", Key(StandIns.ApiKey)).Result);
                 Assert.Throws<ServiceException>(() => scila.Service_Command(0x0064, null));
                 Assert.Throws<ServiceException>(() => odtc.Service_Command(0x0064, null));
             }
