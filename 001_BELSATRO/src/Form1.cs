@@ -1837,7 +1837,9 @@ namespace BELSATRO
 				throw new NotImplementedException("Unknown device type.");
 			}
 
-			using (var f = new FormService(ServiceFactory.Create(device), device.DeviceName, sn))
+			// the client is closed with the dialog, also when its low-level channel was left enabled by a failure
+			using (var service = ServiceFactory.Create(device))
+			using (var f = new FormService(service, device.DeviceName, sn))
 			{
 				f.StartPosition = FormStartPosition.CenterParent;
 				f.ShowDialog();
@@ -1988,7 +1990,8 @@ namespace BELSATRO
 				throw new NotImplementedException("Unknown device type.");
 			}
 
-			using (var f = new FormServiceFixSerial(ServiceFactory.Create(device), device.DeviceName, sn))
+			using (var service = ServiceFactory.Create(device))
+			using (var f = new FormServiceFixSerial(service, device.DeviceName, sn))
 			{
 				f.LowLevelApiEnable += (s, de) =>
 				{
