@@ -1136,38 +1136,8 @@ namespace BELSATRO
                                     // sent with the values configured in the batch list: requestId (unless automatic), lockId, then its own
                                     int? configuredRequestId = cCommand.ParamValues[0].IsAuto ? null : (int?)cCommand.ParamValues[0].GetValue();
                                     object[] configured = cCommand.ParamValues.Skip(2).Select(x => x.GetValue()).ToArray();
-                                    Action run = () => _device.AsyncCommandEndInvoke(_device.ExecuteBeginInvoke(command.Key.CommandId, configuredRequestId,
-                                                                                                                cCommand.ParamValues[1].Value, configured, null, -1), out _);
-                                    switch (command.Key.CommandId.ToUpperInvariant())
-                                    {
-                                        case "RESET":
-                                            run();
-                                            break;
-
-                                        case "INITIALIZE":
-                                            run();
-                                            break;
-
-                                        case "ABORT":
-                                            run();
-                                            break;
-
-                                        case "PAUSE":
-                                            run();
-                                            break;
-
-                                        case "DOCONTINUE":
-                                            run();
-                                            break;
-
-                                        case "LOCKDEVICE":
-                                            run();
-                                            break;
-
-                                        case "UNLOCKDEVICE":
-                                            run();
-                                            break;
-                                    }
+                                    _device.AsyncCommandEndInvoke(_device.ExecuteBeginInvoke(command.Key.CommandId, configuredRequestId,
+                                                                                             cCommand.ParamValues[1].Value, configured, null, -1), out _);
                                 }
                                 else
                                 {

@@ -101,6 +101,7 @@ namespace SeltaNia.DeviceLogDownload
             return Task.Run(() =>
             {
                 var problems = new StringBuilder();
+                string folder = Path.GetFullPath(localBase).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 foreach (T item in ftpItems.Where(i => !i.IsDirectory && i.Download))
                 {
                     cancellationToken.ThrowIfCancellationRequested();
@@ -109,7 +110,7 @@ namespace SeltaNia.DeviceLogDownload
                     int done = 0;
                     try
                     {
-                        if (!local.StartsWith(Path.GetFullPath(localBase).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+                        if (!local.StartsWith(folder, StringComparison.Ordinal))
                         {
                             throw new IOException("The file's path leads out of the download folder.");
                         }
