@@ -32,6 +32,9 @@ namespace Tests
 
         public StandIns()
         {
+            // this process holds the WCF hosts of the tests' own PMS and of each main window, and Mono's hosts keep pool
+            // threads waiting for requests: without threads at hand, a call's continuations wait for the pool to grow
+            ThreadPool.SetMinThreads(32, 32);
             // a stand-in ODTC (10.211.0.2) and SCILA (10.211.0.3) behind the veth adapter dm-pc, for the main window
             Run("bash", "\"" + Lab + "\" stop");
             // the loopback stand-ins (and their FTP servers) of a run whose process ended without disposing this fixture
@@ -58,10 +61,16 @@ namespace Tests
             };
             var process = Process.Start(info);
             var log = new StreamWriter(Path.Combine(Path.GetTempPath(), "standin-" + kind + ".log")) { AutoFlush = true };
-            process.OutputDataReceived += (s, e) => { lock (log) log.WriteLine(e.Data); };
-            process.ErrorDataReceived += (s, e) => { lock (log) log.WriteLine(e.Data); };
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
+            foreach (StreamReader output in new[] { process.StandardOutput, process.StandardError })
+            {
+                // a thread of its own: Mono's asynchronous read holds a pool thread for the whole run, and the program's
+                // WCF calls and event receivers wait for pool threads
+                new Thread(() =>
+                {
+                    string line;
+                    while ((line = output.ReadLine()) != null) lock (log) log.WriteLine(line);
+                }) { IsBackground = true }.Start();
+            }
             return process;
         }
 
