@@ -3,7 +3,6 @@ using SeltaNia.DeviceService.API;
 using SeltaNia.Factory;
 using SeltaNia.Odtc.Factory;
 using SeltaNia.Scila.Factory;
-using SeltaNia.Scila.StreamBuild004;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

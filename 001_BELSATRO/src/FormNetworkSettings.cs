@@ -1,4 +1,3 @@
-using CommonUtilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

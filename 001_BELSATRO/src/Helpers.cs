@@ -199,11 +199,3 @@ namespace CSUACSelfElevation
         internal static extern bool CloseHandle(IntPtr handle);
     }
 }
-
-namespace SelnovikDeviceManager
-{
-}
-
-namespace SeltaNia.Scila.StreamBuild004
-{
-}

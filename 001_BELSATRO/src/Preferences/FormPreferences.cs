@@ -4,7 +4,6 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Windows.Forms;
-using SelnovikDeviceManager;
 using Cursors = System.Windows.Forms.Cursors;
 using Path = System.IO.Path;
 
