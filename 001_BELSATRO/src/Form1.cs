@@ -682,10 +682,10 @@ namespace BELSATRO
 
 				switch (retValState.ReturnCode)
 				{
-					case 1:
+					case SeltaNia.Api.ReturnCode.CommandExecutedSuccessfully:
 						break;
 
-					case 5:
+					case (int)SiLAReturnCode.LOCK_CONFLICT:
 						// proceed asking for lock id
 						using (var formRequestMessageBox = new FormRequestMessageBox("Enter lockId:", $"Device {ip} is locked", ""))
 						{
@@ -705,7 +705,7 @@ namespace BELSATRO
 						FormMessageBox.Show(this, $"Unexpected SiLA Return Code:\n{retValState.ReturnCode} {retValState.Message}", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						return; // abort
 				}
-			} while (retValState.ReturnCode != 1);
+			} while (retValState.ReturnCode != SeltaNia.Api.ReturnCode.CommandExecutedSuccessfully);
 
 			if (Uri.TryCreate(deviceId.Wsdl, UriKind.Absolute, out Uri wsdl))
 			{

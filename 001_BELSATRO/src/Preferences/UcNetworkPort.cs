@@ -73,7 +73,7 @@ namespace BELSATRO.Preferences
                     bool isProcessElevated = CSUACSelfElevation.Elevation.IsProcessElevated();
                     if (isProcessElevated) return;
                     btApplyFirewall.FlatStyle = FlatStyle.System;
-                    CSUACSelfElevation.NativeMethods.SendMessage(btApplyFirewall.Handle, 5644, System.UIntPtr.Zero, isProcessElevated ? System.IntPtr.Zero : (System.IntPtr) 1);
+                    CSUACSelfElevation.NativeMethods.SendMessage(btApplyFirewall.Handle, CSUACSelfElevation.NativeMethods.BCM_SETSHIELD, System.UIntPtr.Zero, isProcessElevated ? System.IntPtr.Zero : (System.IntPtr) 1);
                 }
                 catch (Exception ex)
                 {
