@@ -871,7 +871,7 @@ namespace BELSATRO
 				}
 			}
 
-			if (device as Odtc != null)
+			if (device is Odtc)
 			{
 				toolStripMenuItemService.Visible = true;
 			}
@@ -1436,7 +1436,7 @@ namespace BELSATRO
 			{
 				try
 				{
-					(ucLayout.SiLADevice as IMandatoryCommands).Reset();
+					ucLayout.SiLADevice.Reset();
 				}
 				catch (CommandException cex)
 				{
@@ -1613,7 +1613,7 @@ namespace BELSATRO
 			Cursor = Cursors.WaitCursor;
 			try
 			{
-				(ucLayout.SiLADevice as IMandatoryCommands).Reset();
+				ucLayout.SiLADevice.Reset();
 			}
 			catch (Exception ex)
 			{
@@ -1645,7 +1645,7 @@ namespace BELSATRO
 			Cursor = Cursors.WaitCursor;
 			try
 			{
-				(ucLayout.SiLADevice as IMandatoryCommands).Initialize();
+				ucLayout.SiLADevice.Initialize();
 			}
 			catch (Exception ex)
 			{
@@ -1677,7 +1677,7 @@ namespace BELSATRO
 			Cursor = Cursors.WaitCursor;
 			try
 			{
-				(ucLayout.SiLADevice as IMandatoryCommands).Abort();
+				ucLayout.SiLADevice.Abort();
 			}
 			catch (Exception ex)
 			{
@@ -1709,7 +1709,7 @@ namespace BELSATRO
 			Cursor = Cursors.WaitCursor;
 			try
 			{
-				(ucLayout.SiLADevice as IMandatoryCommands).Pause();
+				ucLayout.SiLADevice.Pause();
 			}
 			catch (Exception ex)
 			{
@@ -1741,7 +1741,7 @@ namespace BELSATRO
 			Cursor = Cursors.WaitCursor;
 			try
 			{
-				(ucLayout.SiLADevice as IMandatoryCommands).DoContinue();
+				ucLayout.SiLADevice.DoContinue();
 			}
 			catch (Exception ex)
 			{
@@ -1776,7 +1776,7 @@ namespace BELSATRO
 
 			string serial = device.SerialNumber;
 			int sn = 0;
-			if (device as Odtc != null)
+			if (device is Odtc)
 			{
 				int y = device.Version.IndexOf("ODTC_", StringComparison.InvariantCulture);
 				if (y == -1)
@@ -1814,7 +1814,7 @@ namespace BELSATRO
 					return;
 				}
 			}
-			else if (device as Scila != null)
+			else if (device is Scila)
 			{
 				int y = serial.IndexOf("SerialNo Scila:", StringComparison.InvariantCulture);
 				if (y == -1)
@@ -1947,7 +1947,7 @@ namespace BELSATRO
 			var serial = device.SerialNumber;
 			int sn = 0;
 
-			if (device as Odtc != null)
+			if (device is Odtc)
 			{
 				int y = serial.IndexOf("SerialNo ODTC:", StringComparison.InvariantCulture);
 				if (y == -1)
@@ -1966,7 +1966,7 @@ namespace BELSATRO
 					return;
 				}
 			}
-			else if (device as Scila != null)
+			else if (device is Scila)
 			{
 				int y = serial.IndexOf("SerialNo Scila:", StringComparison.InvariantCulture);
 				if (y == -1)

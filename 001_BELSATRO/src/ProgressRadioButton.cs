@@ -59,7 +59,7 @@ namespace BELSATRO
                         break;
                 }
                 g.SmoothingMode = SmoothingMode.HighQuality;
-                g.FillEllipse((Brush)solidBrush, new Rectangle(point, olor));
+                g.FillEllipse(solidBrush, new Rectangle(point, olor));
             }
         }
 
@@ -76,8 +76,8 @@ namespace BELSATRO
             rectangle.Inflate(-3, -3);
             if (this.Value > 0)
             {
-                Rectangle clipRect = new Rectangle(rectangle.X, rectangle.Y, (int)Math.Round((double)((float)Value / (float)Maximum * rectangle.Width)), rectangle.Height);
-                g.FillRectangle((Brush)System.Drawing.Brushes.LightGreen, clipRect);
+                Rectangle clipRect = new Rectangle(rectangle.X, rectangle.Y, (int)Math.Round((float)Value / Maximum * rectangle.Width), rectangle.Height);
+                g.FillRectangle(System.Drawing.Brushes.LightGreen, clipRect);
             }
         }
 
@@ -97,7 +97,7 @@ namespace BELSATRO
                     point.Y = 5f;
                     break;
                 case ContentAlignment.TopRight:
-                    point.X = (float)(this.Width - this.Image.Width - 5);
+                    point.X = this.Width - this.Image.Width - 5;
                     point.Y = 5f;
                     break;
                 case ContentAlignment.MiddleLeft:
@@ -109,20 +109,20 @@ namespace BELSATRO
                     point.Y = Convert.ToSingle(this.Height - this.Image.Height) / 2f;
                     break;
                 case ContentAlignment.MiddleRight:
-                    point.X = (float)(this.Width - this.Image.Width - 5);
+                    point.X = this.Width - this.Image.Width - 5;
                     point.Y = Convert.ToSingle(this.Height - this.Image.Height) / 2f;
                     break;
                 case ContentAlignment.BottomLeft:
                     point.X = 5f;
-                    point.Y = (float)(this.Height - this.Image.Height - 5);
+                    point.Y = this.Height - this.Image.Height - 5;
                     break;
                 case ContentAlignment.BottomCenter:
                     point.X = Convert.ToSingle(this.Width - this.Image.Width) / 2f;
-                    point.Y = (float)(this.Height - this.Image.Height - 5);
+                    point.Y = this.Height - this.Image.Height - 5;
                     break;
                 default:
-                    point.X = (float)(this.Width - this.Image.Width - 5);
-                    point.Y = (float)(this.Height - this.Image.Height - 5);
+                    point.X = this.Width - this.Image.Width - 5;
+                    point.Y = this.Height - this.Image.Height - 5;
                     break;
             }
 
@@ -142,7 +142,7 @@ namespace BELSATRO
         protected void DrawText(Graphics g)
         {
             SolidBrush solidBrush = new SolidBrush(this.ForeColor);
-            RectangleF layoutRectangle = new RectangleF(3f, 3f, (float)(this.Width - 6), (float)(this.Height - 6));
+            RectangleF layoutRectangle = new RectangleF(3f, 3f, this.Width - 6, this.Height - 6);
             if (!this.Enabled)
                 solidBrush.Color = SystemColors.GrayText;
             StringFormat format = new StringFormat(StringFormatFlags.LineLimit);
@@ -189,7 +189,7 @@ namespace BELSATRO
                     format.LineAlignment = StringAlignment.Far;
                     break;
             }
-            g.DrawString(this.Text, this.Font, (Brush)solidBrush, layoutRectangle, format);
+            g.DrawString(this.Text, this.Font, solidBrush, layoutRectangle, format);
         }
 
         protected void DrawFocus(Graphics g)

@@ -95,10 +95,10 @@ namespace BELSATRO
         null,
         ea.CommandId,
         ea.RequestId,
-        $@"{((int)ea.ReturnValue.ReturnCode).ToString(CultureInfo.InvariantCulture)} {ea.ReturnValue.Message}",
+        $@"{ea.ReturnValue.ReturnCode.ToString(CultureInfo.InvariantCulture)} {ea.ReturnValue.Message}",
         (Object[])ea.CommandParameter != null && ((Object[])ea.CommandParameter).Length > 2 ? "Attributes" : "",
         $@"Request {(int)ea.Duration.TotalMilliseconds}ms");
-      Color requestIdColor = Color.FromArgb((int)ea.RequestId | unchecked((int)0xFF000000));
+      Color requestIdColor = Color.FromArgb(ea.RequestId | unchecked((int)0xFF000000));
       dgvResponseEvents.Rows[idx].Cells[2].Style.BackColor = requestIdColor;
       if (ea.ReturnValue.ReturnCode != SeltaNia.Api.ReturnCode.CommandExecutedSuccessfully) dgvResponseEvents.Rows[idx].Cells[0].Value = imageList1.Images["warning"];
       dgvResponseEvents.Rows[idx].Cells[0].Tag = (Object[])ea.CommandParameter;
@@ -130,10 +130,10 @@ namespace BELSATRO
         null,
         ea.CommandId,
         ea.RequestId,
-         $@"{((int)ea.Response.ReturnValue.ReturnCode).ToString(CultureInfo.InvariantCulture)} {ea.Response.ReturnValue.Message}",
+         $@"{ea.Response.ReturnValue.ReturnCode.ToString(CultureInfo.InvariantCulture)} {ea.Response.ReturnValue.Message}",
         ea.Response.ResponseData.ResponseDataChoice != null ? ea.Response.ResponseData.ResponseDataType.ToString() : "",
         $@"Response {(int)ea.Response.ResponseData.CommandTrace.AsynchronousResponseDuration.TotalMilliseconds}ms");
-      Color requestIdColor = Color.FromArgb((int)ea.RequestId | unchecked((int)0xFF000000));
+      Color requestIdColor = Color.FromArgb(ea.RequestId | unchecked((int)0xFF000000));
       dgvResponseEvents.Rows[idx].Cells[2].Style.BackColor = requestIdColor;
       if (ea.Response.ReturnValue.ReturnCode != SeltaNia.Api.ReturnCode.Processing &&
           ea.Response.ReturnValue.ReturnCode != SeltaNia.Api.ReturnCode.WaitingForStartCommand) dgvResponseEvents.Rows[idx].Cells[0].Value = imageList1.Images["warning"];
