@@ -1064,17 +1064,13 @@ namespace BELSATRO
 
 			var localSubnets = _theNic.GetIPProperties().UnicastAddresses.Where(x =>
 				x.Address.AddressFamily == AddressFamily.InterNetwork && // IPv4
-				!IPAddress.IsLoopback(x.Address)). // Not loopback
-				Select(x => x);
+				!IPAddress.IsLoopback(x.Address)); // Not loopback
 
 			if (!localSubnets.Any())
 				return;
 
 			var localSubnet = localSubnets.First();
-			var networkAddress = localSubnet.Address.GetNetworkAddress(localSubnet.IPv4Mask);
-			var broadcastAddress = localSubnet.Address.GetBroadcastAddress(localSubnet.IPv4Mask);
-			bool b = e.FinderResult.IPv4Address.IsInSameSubnet(localSubnet.Address, localSubnet.IPv4Mask);
-			if (b)
+			if (e.FinderResult.IPv4Address.IsInSameSubnet(localSubnet.Address, localSubnet.IPv4Mask))
 			{
 				Invoke(new MethodInvoker(() => toolStripComboxDevice.Items.Add(e.FinderResult)));
 			}
@@ -1440,17 +1436,14 @@ namespace BELSATRO
 				}
 				catch (CommandException cex)
 				{
-					var str = cex.Message;
-					MessageBox.Show(str);
+					MessageBox.Show(cex.Message);
 				}
 				catch (SiLARequestException reqEx)
 				{
-					var retVal = reqEx.ReturnValue;
 					MessageBox.Show(reqEx.Message);
 				}
 				catch (SiLAResponseException respEx)
 				{
-					var err = respEx.ErrorKind;
 					MessageBox.Show(respEx.Message);
 				}
 				finally

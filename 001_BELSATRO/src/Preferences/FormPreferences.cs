@@ -201,12 +201,7 @@ namespace BELSATRO.Preferences
             }
 
             // Manually validate
-            bool isValidationOk = false;
-            NetworkInterface nic;
-            bool isNicFound = Validate(false, out nic);
-            if (isNicFound) isValidationOk = true;
-
-            if (isValidationOk)
+            if (Validate(false, out NetworkInterface nic))
             {
                 // Manually save
                 try
