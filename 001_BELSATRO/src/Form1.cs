@@ -450,7 +450,7 @@ namespace BELSATRO
 					}
 
 					_finder.StartListener();
-					_finder.OnFound += ScilaFinder_Found;
+					_finder.OnFound += Finder_Found;
 				}
 			}).ConfigureAwait(false);
 
@@ -1057,7 +1057,7 @@ namespace BELSATRO
 			toolStripConnection.Invalidate(true);
 		}
 
-		private void ScilaFinder_Found(object sender, FinderFoundEventArgs e)
+		private void Finder_Found(object sender, FinderFoundEventArgs e)
 		{
 			if (toolStripComboxDevice.Items.Cast<FinderResult>().Any(x => x.Mac.Equals(e.FinderResult.Mac)))
 				return;

@@ -38,7 +38,7 @@ namespace BELSATRO
             Point point;
 
             point = new Point();
-            Size olor = new Size(5, 5);
+            Size dotSize = new Size(5, 5);
             using (SolidBrush solidBrush = new SolidBrush(Color.DarkGray))
             {
                 switch (this.Position)
@@ -47,19 +47,19 @@ namespace BELSATRO
                         return;
                     case ProgressRadioButton.DotPosition.Top:
                         point.X = this.Width - 10;
-                        point.Y = olor.Height;
+                        point.Y = dotSize.Height;
                         break;
                     case ProgressRadioButton.DotPosition.Middle:
                         point.X = this.Width - 10;
-                        point.Y = this.Height / 2 - olor.Height / 2;
+                        point.Y = this.Height / 2 - dotSize.Height / 2;
                         break;
                     case ProgressRadioButton.DotPosition.Bottom:
                         point.X = this.Width - 10;
-                        point.Y = this.Height - 5 - olor.Height;
+                        point.Y = this.Height - 5 - dotSize.Height;
                         break;
                 }
                 g.SmoothingMode = SmoothingMode.HighQuality;
-                g.FillEllipse(solidBrush, new Rectangle(point, olor));
+                g.FillEllipse(solidBrush, new Rectangle(point, dotSize));
             }
         }
 
