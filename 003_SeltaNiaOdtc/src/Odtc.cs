@@ -266,8 +266,7 @@ namespace SeltaNia.Odtc
 					expectedDuration = beginExecuteResult.ReturnValue._Duration.TotalMilliseconds;
 					expectedDuration *= 1.0013; // device clock is not so precise :(
 					Console.WriteLine("ExpectedDuration corrected: " + TimeSpan.FromMilliseconds(expectedDuration));
-					ResponseValue __result = _EndExecute(beginExecuteResult,(int)expectedDuration);
-					return __result;
+					return _EndExecute(beginExecuteResult,(int)expectedDuration);
 				} 
 				catch (Exception) 
 				{
@@ -291,28 +290,28 @@ namespace SeltaNia.Odtc
 		{
 			object[] __parameter = { null, LockId };
 			var __result = __Execute("GetLastData", __parameter, ResponseTimeout);
-			return new ResponseValue<ResponseDataGetLastData>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetLastData(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetLastData>(__result.ReturnValue, new ResponseDataGetLastData(__result.ResponseData));
 		}
 
 		public ResponseValue<ResponseDataGetLastData> GetLastData(int? requestId, string lockId, int responseTimeout)
 		{
 			object[] __parameter = { requestId, lockId };
 			var __result = __Execute("GetLastData", __parameter, responseTimeout);
-			return new ResponseValue<ResponseDataGetLastData>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetLastData(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetLastData>(__result.ReturnValue, new ResponseDataGetLastData(__result.ResponseData));
 		}
 
 		public ResponseValue<ResponseDataReadActualTemperature> ReadActualTemperature()
 		{
 			object[] __parameter = { null, LockId };
 			var __result = __Execute("ReadActualTemperature", __parameter, ResponseTimeout);
-			return new ResponseValue<ResponseDataReadActualTemperature>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataReadActualTemperature(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataReadActualTemperature>(__result.ReturnValue, new ResponseDataReadActualTemperature(__result.ResponseData));
 		}
 
 		public ResponseValue<ResponseDataReadActualTemperature> ReadActualTemperature(int? requestId, string lockId, int responseTimeout)
 		{
 			object[] __parameter = { requestId, lockId };
 			var __result = __Execute("ReadActualTemperature", __parameter, responseTimeout);
-			return new ResponseValue<ResponseDataReadActualTemperature>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataReadActualTemperature(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataReadActualTemperature>(__result.ReturnValue, new ResponseDataReadActualTemperature(__result.ResponseData));
 		}
 
 		public ResponseValue StopMethod()
@@ -378,13 +377,13 @@ namespace SeltaNia.Odtc
 		public ResponseValue<ResponseDataGetParameters> GetParameters()
 		{
 			var __result = base.GetParameters();
-			return new ResponseValue<ResponseDataGetParameters>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetParameters(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetParameters>(__result.ReturnValue, new ResponseDataGetParameters(__result.ResponseData));
 		}
 
 		public ResponseValue<ResponseDataGetParameters> GetParameters(int? requestId, string lockId, int responseTimeout)
 		{
 			var __result = base.GetParameters(requestId, lockId, responseTimeout);
-			return new ResponseValue<ResponseDataGetParameters>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetParameters(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetParameters>(__result.ReturnValue, new ResponseDataGetParameters(__result.ResponseData));
 		}
 
 		public ResponseValue SetParameters(OdtcParamsXml paramsXml)
@@ -404,13 +403,13 @@ namespace SeltaNia.Odtc
 		public ResponseValue<ResponseDataGetConfiguration> GetConfiguration(int? configLevel, string password)
 		{
 			var __result = base.GetConfiguration(configLevel, password);
-			return new ResponseValue<ResponseDataGetConfiguration>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetConfiguration(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetConfiguration>(__result.ReturnValue, new ResponseDataGetConfiguration(__result.ResponseData));
 		}
 
 		public ResponseValue<ResponseDataGetConfiguration> GetConfiguration(int? requestId, string lockId, int? configLevel, string password, int responseTimeout)
 		{
 			var __result = base.GetConfiguration(requestId, lockId, configLevel, password, responseTimeout);
-			return new ResponseValue<ResponseDataGetConfiguration>(((ResponseValue<ResponseData>)__result).ReturnValue, new ResponseDataGetConfiguration(((ResponseValue<ResponseData>)__result).ResponseData));
+			return new ResponseValue<ResponseDataGetConfiguration>(__result.ReturnValue, new ResponseDataGetConfiguration(__result.ResponseData));
 		}
 
 		public ResponseValue SetConfiguration(int? configLevel, string password, OdtcConfigXml configXml)

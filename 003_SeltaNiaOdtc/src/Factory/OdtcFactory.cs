@@ -227,7 +227,7 @@ namespace SeltaNia.Odtc.Factory
         /// </exception>
         public static IServiceInterface GetServiceClient(Uri serviceEndpointUri)
         {
-            return (IServiceInterface)(new OdtcService(serviceEndpointUri));
+            return new OdtcService(serviceEndpointUri);
         }
 
         public static IServiceInterface GetServiceClient(FinderResult finderResult)
@@ -242,7 +242,7 @@ namespace SeltaNia.Odtc.Factory
             uriBuilder.Host = finderResult.IPv4Address.ToString();
             uriBuilder.Port = finderResult.SoapServicePort;
 
-            return (IServiceInterface)(new OdtcService(uriBuilder.Uri));
+            return new OdtcService(uriBuilder.Uri);
         }
 
         bool IIDeviceFactory.CanCreate(Uri wsdl)
