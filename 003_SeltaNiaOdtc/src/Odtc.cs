@@ -13,7 +13,6 @@ using System.ServiceModel.Description;
 using SeltaNia.Factory.API;
 using SeltaNia.DeviceService;
 using SeltaNia.DeviceService.API;
-using OdtcService_ns = SeltaNia.Odtc.Service.OdtcService;
 using Utilities;
 using SeltaNia.Response.DataEvent;
 
@@ -428,7 +427,7 @@ namespace SeltaNia.Odtc
 
 		IServiceInterface IIServiceFactory.GetServiceClient()
 		{
-		    return new OdtcService_ns(DeviceEndpointUri);
+		    return new OdtcService(DeviceEndpointUri);
 		}
 	}
 }
