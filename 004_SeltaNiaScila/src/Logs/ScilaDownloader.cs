@@ -21,9 +21,7 @@ namespace SeltaNia.Scila.Logs
 			}
 
 			UriBuilder uriBuilder = new UriBuilder { Scheme = Uri.UriSchemeFtp, Host = host, Path = path };
-			FtpItem[] ftpitems = _GetItems<ScilaFtpItem>(uriBuilder.Uri, new NetworkCredential("anonymous", "anonymous"), new List<ScilaFtpItem>());
-
-			return ftpitems;
+			return _GetItems<ScilaFtpItem>(uriBuilder.Uri, new NetworkCredential("anonymous", "anonymous"), new List<ScilaFtpItem>());
 		}
 
 		public FtpItem[] GetItems(FinderResult finderResult, string path)
@@ -31,10 +29,7 @@ namespace SeltaNia.Scila.Logs
 			if (finderResult == null) throw new ArgumentNullException(nameof(finderResult));
 
 			UriBuilder uriBuilder = new UriBuilder { Scheme = Uri.UriSchemeFtp, Host = finderResult.IPv4Address.ToString(), Path = path };
-			FtpItem[] ftpitems = _GetItems<ScilaFtpItem>(uriBuilder.Uri, new NetworkCredential("anonymous", "anonymous"), new List<ScilaFtpItem>());
-
-
-			return ftpitems;
+			return _GetItems<ScilaFtpItem>(uriBuilder.Uri, new NetworkCredential("anonymous", "anonymous"), new List<ScilaFtpItem>());
 		}
 
 		public async Task DownloadFtpItems(ScilaFtpItem[] ftpItems, string localBase, IProgress<ProgressReport> progress, CancellationToken cancellationToken)
