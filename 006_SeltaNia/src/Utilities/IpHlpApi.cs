@@ -41,10 +41,3 @@ namespace Utilities
         }
     }
 }
-
-namespace CommonUtilities
-{
-    internal static class NamespaceDoc
-    {
-    }
-}
