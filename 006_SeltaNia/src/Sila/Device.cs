@@ -54,11 +54,10 @@ namespace SeltaNia
             PMSId = pmsId;
             LockId = lockId;
             ResponseTimeout = -1;
-            SiLAReturnValue rv;
             DeviceIdentification identification;
             try
             {
-                rv = GetDeviceIdentification(lockId, out identification);
+                GetDeviceIdentification(lockId, out identification);
             }
             catch (SiLARequestException e) when (e.ReturnValue.ReturnCode == (int)SiLAReturnCode.LOCK_CONFLICT)
             {
