@@ -110,9 +110,9 @@ namespace SeltaNia.DeviceFinder
             return new IPAddress(a);
         }
 
-        public static bool IsInSameSubnet(this IPAddress address2, IPAddress address, IPAddress subnetMask)
+        public static bool IsInSameSubnet(this IPAddress address, IPAddress subnetAddress, IPAddress subnetMask)
         {
-            return address.GetNetworkAddress(subnetMask).Equals(address2.GetNetworkAddress(subnetMask));
+            return subnetAddress.GetNetworkAddress(subnetMask).Equals(address.GetNetworkAddress(subnetMask));
         }
     }
 }
