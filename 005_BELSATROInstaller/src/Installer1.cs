@@ -149,10 +149,10 @@ namespace BELSATRO.Installer
 
             // firewall cleanup
             string targetDirectory = savedState["TargetDir"]?.ToString().Replace("\\\\", "\\");
-            string prodName2 = new DirectoryInfo(targetDirectory).Name;
+            string firewallRuleName = new DirectoryInfo(targetDirectory).Name;
             string firewallBatFileContents = "@ECHO OFF\r\n";
             firewallBatFileContents +=
-                "netsh advfirewall firewall delete rule name=\"" + prodName2 + "\"\r\n";
+                "netsh advfirewall firewall delete rule name=\"" + firewallRuleName + "\"\r\n";
             firewallBatFileContents +=
                 "C:\\Windows\\Microsoft.Net\\Framework\\v4.0.30319\\ngen.exe uninstall \"" + Path.Combine(targetDirectory, "DeviceManager.exe") + "\"\r\n";
 
