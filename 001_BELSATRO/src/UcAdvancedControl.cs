@@ -1147,7 +1147,7 @@ namespace BELSATRO
                                     }
                                     else
                                     {
-                                        ((SiLACommand)_device).GetDeviceIdentification(cCommand.ParamValues[1].Value, out var _);
+                                        _device.GetDeviceIdentification(cCommand.ParamValues[1].Value, out var _);
                                     }
                                 }
                             }
