@@ -324,7 +324,6 @@ namespace SeltaNia.Odtc.MethodXML
         /// <returns>Returns a string of the current Method object.</returns>
         public string GetXml(System.Xml.Formatting formatting = Formatting.Indented)
         {
-            var xmlSerializer = MethodSerializer;
             var ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             using (var str = new MemoryStream())
@@ -332,7 +331,7 @@ namespace SeltaNia.Odtc.MethodXML
             using (var xtw = new NoTypeXMLTextWriter(str, Encoding.UTF8))
             {
                 xtw.Formatting = formatting;
-                xmlSerializer.Serialize(xtw, this, ns);
+                MethodSerializer.Serialize(xtw, this, ns);
                 str.Position = 0;
                 return sr.ReadToEnd();
 

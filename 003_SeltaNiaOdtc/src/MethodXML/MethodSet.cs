@@ -64,14 +64,13 @@ namespace SeltaNia.Odtc.MethodXML
             if (methodSet == null)
                 throw new ArgumentNullException(nameof(methodSet));
 
-            var serializer = MethodSetSerializer;
             try
             {
                 MethodSet result = null;
                 using (TextReader reader = new StringReader(methodSet))
                 using (XmlReader xmlReader = XmlReader.Create(reader))
                 {
-                    result = serializer.Deserialize(xmlReader) as MethodSet;
+                    result = MethodSetSerializer.Deserialize(xmlReader) as MethodSet;
                 }
                 return result;
             }

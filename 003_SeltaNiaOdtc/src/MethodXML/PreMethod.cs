@@ -132,7 +132,6 @@ namespace SeltaNia.Odtc.MethodXML
         /// <returns>Returns a string of the current PreMethod object.</returns>
         public string GetXml(System.Xml.Formatting formatting = Formatting.Indented)
         {
-            var xmlSerializer = PreMethodSerializer;
             var ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             using (var str = new MemoryStream())
@@ -140,7 +139,7 @@ namespace SeltaNia.Odtc.MethodXML
             using (var xtw = new NoTypeXMLTextWriter(str, Encoding.UTF8))
             {
                 xtw.Formatting = formatting;
-                xmlSerializer.Serialize(xtw, this, ns);
+                PreMethodSerializer.Serialize(xtw, this, ns);
                 str.Position = 0;
                 return sr.ReadToEnd();
 
