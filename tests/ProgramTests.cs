@@ -192,13 +192,26 @@ namespace Tests
         [Fact]
         public void TheClassicFinderListsTheScila()
         {
-            using (var finder = new FormLegacyFinder(DiscoveryAndLogTests.Loopback.Id))
+            // the program opens it from the Device Finder, while the main window's finder listens on the same port
+            var listener = new SeltaNia.DeviceFinder.Finder(DiscoveryAndLogTests.Loopback, 4711);
+            int heard = 0;
+            listener.OnFound += (s, e) => heard++;
+            listener.StartListener();
+            try
             {
-                finder.Show();
-                finder.Controls.OfType<Button>().Single(b => b.Text == "Search").PerformClick();
-                ListView list = finder.Controls.OfType<ListView>().Single();
+                using (var finder = new FormLegacyFinder(DiscoveryAndLogTests.Loopback.Id))
+                {
+                    finder.Show();
+                    finder.Controls.OfType<Button>().Single(b => b.Text == "Search").PerformClick();
+                    ListView list = finder.Controls.OfType<ListView>().Single();
 
-                Assert.Equal("SCILA_5C0003", list.Items.Cast<ListViewItem>().Single().Text);
+                    Assert.Equal("SCILA_5C0003", list.Items.Cast<ListViewItem>().Single().Text);
+                    Assert.Equal(0, heard);
+                }
+            }
+            finally
+            {
+                listener.StopListener();
             }
         }
     }

@@ -27,7 +27,8 @@ namespace SeltaNia.DeviceFinder.Legacy
 
         public FinderResult[] Search(int timeout)
         {
-            return Finder.SearchDevices(NicId, RequestMethod.Unicast, ResponseMethod.Unicast, null, new byte[] { 0x01, 0x02 }, Port, Port, timeout)
+            // from any free local port: the replies come back to it, not to a finder that listens on Port
+            return Finder.SearchDevices(NicId, RequestMethod.Unicast, ResponseMethod.Unicast, null, new byte[] { 0x01, 0x02 }, 0, Port, timeout)
                          .Where(r => r.Name.StartsWith(Prefix, System.StringComparison.OrdinalIgnoreCase)).ToArray();
         }
     }
